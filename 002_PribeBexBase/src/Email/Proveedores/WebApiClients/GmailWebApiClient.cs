@@ -1,0 +1,222 @@
+using PribeBex.Base.Email.Objetos.GMail;
+using PribeBex.Base.WebApi;
+using PribeBex.Base.Utils;
+using RestSharp;
+using System.Net.Http;
+
+namespace PribeBex.Base.Email.Proveedores.WebApiClients
+{
+    /// <summary>
+    /// REST client for the Gmail API, authorised with OAuth 2.0 through Google accounts.
+    /// </summary>
+    public class GmailWebApiClient : WebApiClientAsincrono
+    {
+        private const string BASEURL_GOOGLEAPI_GMAIL = "https://www.googleapis.com/gmail/v1";
+        private const string BASEURL_GOOGLEAPI_GMAIL_UPLOAD = "https://www.googleapis.com/upload/gmail/v1";
+
+        private const string BASEURL_GOOGLEAPI_AUTH = "https://accounts.google.com";
+
+        private const string LABEL_INBOX = "INBOX";
+
+        private const string UsuarioMe = "me";
+        private readonly bool puedeInsertar;
+
+        public GmailWebApiClient(string credencialesEnc, bool puedeInsertar) : base(credencialesEnc)
+        {
+            Configurar();
+            this.puedeInsertar = puedeInsertar;
+        }
+
+        private void Configurar()
+        {
+            // Debugging and content dumping are always on, so request and response contents may be
+            // written out.
+            Depurar = true;
+            DumpearContenido = true;
+            ModoCamelCase = true;
+
+            NombreServicio = "GMAIL";
+            TituloServicio = "Gmail®";
+
+            ApiBaseUrl = BASEURL_GOOGLEAPI_GMAIL;
+            AutorizacionOAuth2.Motivo = PribeBex.Base.Res.Texto.WebApiMotivoEnviarEmail;
+
+            // Gmail accepts "me" for the authorised user until a real address is known.
+            UserId = UsuarioMe;
+
+            PribeBex.Base.Log.LogHandler.LogInfo($"Cliente API {TituloServicio} iniciado. Puede obtener perfil: {puedeInsertar}", Log.LogHandler.LogType.General);
+
+        }
+
+        public GmailWebApiClient() : base(Encriptor.Decrypt(Res.Texto.GMCID), Encriptor.Decrypt(Res.Texto.GMCS))
+        {
+            Configurar();
+        }
+
+        #region Overrides
+        public override string GetCodeUrl(bool forzarPrompt)
+        {
+            string Scopes = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.send");
+            string Scopes1 = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.insert");
+            string Scopes2 = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.labels");
+            string Scopes3 = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.readonly");
+            string Scopes4 = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.modify");
+            string EncodeURL = Uri.EscapeDataString(RedirectUrl);
+
+            string query;
+
+            // Without insertion only the send scope is requested. Insertion also needs the insert,
+            // labels, read and modify scopes, which cover the inbox label lookup and the modify
+            // call.
+            if (!puedeInsertar)
+            {
+                query = $"https://accounts.google.com/o/oauth2/auth?response_type=code&client_id={ClientId}&redirect_uri={EncodeURL}&scope={Scopes}&state=/profile&access_type=offline&prompt={ValorQueryStringOauthPrompt(forzarPrompt)}";
+            }
+            else
+            {
+                // Scopes are joined with '+', which the query string decodes as spaces, the
+                // separator OAuth expects.
+                query = $"https://accounts.google.com/o/oauth2/auth?response_type=code&client_id={ClientId}&redirect_uri={EncodeURL}&scope={Scopes}+{Scopes1}+{Scopes2}+{Scopes3}+{Scopes4}&state=/profile&access_type=offline&prompt={ValorQueryStringOauthPrompt(forzarPrompt)}";
+
+            }
+
+            return query;
+        }
+
+        public async override Task<bool> RefrescarTokens()
+        {
+            RestRequest request = RefreshTokenRequest();
+            Token item = await Ejecutar<Token>(request, BASEURL_GOOGLEAPI_AUTH, false, true, true);
+
+            if (item != null)
+            {
+                AccessToken = item.access_token;
+                // Google often leaves the refresh token out of a refresh response, so the stored
+                // one is kept in that case.
+                if (!string.IsNullOrWhiteSpace(item.refresh_token))
+                {
+                    RefreshToken = item.refresh_token;
+                }
+                return await GuardarTokens();
+
+            }
+            return false;
+        }
+
+        public async override Task<bool> CambiarCodigoPorToken(RestRequest Request)
+        {
+            Token item = await Ejecutar<Token>(Request, BASEURL_GOOGLEAPI_AUTH, false, true, true);
+
+
+            if (item != null)
+            {
+                AccessToken = item.access_token;
+                // The code exchange replaces the refresh token even if the response has none.
+                RefreshToken = item.refresh_token;
+
+                // The profile scope is requested only in insert mode, so only then is UserId
+                // replaced with the real address.
+                if (puedeInsertar)
+                {
+                    Profile itemProfile = await Perfil(UsuarioMe);
+                    if (itemProfile is not null)
+                    {
+                        UserId = itemProfile.EmailAddress;
+                    }
+                }
+
+                return true;
+            }
+            return false;
+        }
+
+        public override RestRequest GetOauthTokenRequestDesdeCode(string code)
+        {
+
+            RestRequest request = new RestRequest("/o/oauth2/token", Method.Post);
+
+            request.AddHeader("content-type", "application/x-www-form-urlencoded");
+
+            request.AddParameter("grant_type", "authorization_code");
+            request.AddParameter("code", code);
+            request.AddParameter("redirect_uri", RedirectUrl);
+            request.AddParameter("client_id", ClientId);
+            request.AddParameter("client_secret", ClientSecret);
+
+            return request;
+        }
+
+        public override RestRequest RefreshTokenRequest()
+        {
+            RestRequest request = new RestRequest("/o/oauth2/token", Method.Post);
+            request.AddHeader("content-type", "application/x-www-form-urlencoded");
+            request.AddParameter("grant_type", "refresh_token");
+            request.AddParameter("refresh_token", RefreshToken);
+            request.AddParameter("client_id", ClientId);
+            request.AddParameter("client_secret", ClientSecret);
+
+            return request;
+        }
+
+        #endregion
+
+        public async Task<Profile> Perfil(string UserId = UsuarioMe)
+        {
+            string resource = $"/users/{UserId}/profile";
+            return await Get<Profile>(resource, true);
+        }
+
+        public async Task<Labels> Etiquetas(string UserId = UsuarioMe)
+        {
+            string resource = $"/users/{UserId}/labels";
+            return await Get<Labels>(resource, true);
+        }
+
+        public async Task<UserMessage> SendMensaje(byte[] body, string userId = UsuarioMe)
+        {
+            string resource = $"/users/{userId}/messages/send";
+
+            RestRequest request = new RestRequest(resource, Method.Post);
+            request.AddHeader("Content-Type", "message/rfc822");
+            request.AddHeader("Content-Length", body.Length.ToString());
+            // Media upload sends the raw message as the request body instead of a JSON wrapper.
+            request.AddQueryParameter("uploadType", "media", true);
+            request.AddParameter("message/rfc822", body, ParameterType.RequestBody, true);
+
+            return await Ejecutar<UserMessage>(request, BASEURL_GOOGLEAPI_GMAIL_UPLOAD, true, false, true);
+        }
+
+        public async Task<UserMessage> InsertMensaje(byte[] body)
+        {
+            string resource = "/users/me/messages";
+
+            RestRequest request = new RestRequest(resource, Method.Post);
+            request.AddHeader("Content-Type", "message/rfc822");
+            request.AddHeader("Content-Length", body.Length.ToString());
+            request.AddQueryParameter("uploadType", "media", true);
+            request.AddParameter("message/rfc822", body, ParameterType.RequestBody, true);
+
+            // Throws NullReferenceException if the labels call returns null.
+            Labels itemLabel = await Etiquetas(UsuarioMe);
+
+            // The inbox label is added only when the account reports it.
+            if (itemLabel.labels is not null && itemLabel.labels.Where(x => x.id == LABEL_INBOX).Any())
+            {
+                request.AddParameter("labelIds", LABEL_INBOX, ParameterType.RequestBody, true);
+            }
+
+            UserMessage item = await Ejecutar<UserMessage>(request, BASEURL_GOOGLEAPI_GMAIL_UPLOAD, true, false, true);
+
+            if (item is not null && !item.ObjetoErrorTieneError())
+            {
+                resource = $"/users/me/messages/{item.id}/modify";
+
+                // The second call runs only when the insert succeeded; it adjusts the inserted
+                // message's labels, and its result replaces the insert result.
+                return await Post<UserMessage, EmailModifyCorreoInsertadoEnInbox>(resource, new EmailModifyCorreoInsertadoEnInbox());
+            }
+
+            return item;
+        }
+    }
+}

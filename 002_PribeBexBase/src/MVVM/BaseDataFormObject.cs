@@ -1,0 +1,49 @@
+using System.ComponentModel.DataAnnotations;
+using CommunityToolkit.Mvvm.ComponentModel;
+
+namespace PribeBex.Base.MVVM;
+
+public partial class BaseDataFormObject : BaseDataObject
+{
+    public const string GrupoAvanzado = "Avanzado";
+    public const string GrupoGeneral = "General";
+
+    /// <summary>
+    /// This overload of TryValidateObject checks only [Required] members and type-level attributes,
+    /// not ranges or lengths. Without a results list, the individual errors are discarded.
+    /// </summary>
+    [Display]
+    public virtual bool EsValido => Validator.TryValidateObject(this, this.ContextoValidacion, null);
+
+    [ObservableProperty]
+    private string subTituloDataForm;
+
+    [ObservableProperty]
+    private string tituloDataForm;
+
+    private ValidationContext contexto;
+
+    /// <summary>
+    /// Created on first use and reused for the life of the instance.
+    /// </summary>
+    private ValidationContext ContextoValidacion =>
+        contexto ??= new ValidationContext(this);
+
+    /// <summary>
+    /// Raises EsValido as well, but only when the value actually changed, so bindings re-read
+    /// validity.
+    /// </summary>
+    protected bool ActualizarCampo<T>(ref T field, T newValue)
+    {
+        var changed = this.SetProperty(ref field, newValue);
+
+        if (changed)
+        {
+            this.OnPropertyChanged("EsValido");
+        }
+
+        return changed;
+    }
+
+    public virtual bool PrepararAntesDeValidar() => true;
+}

@@ -1,0 +1,23 @@
+namespace PribeBex.Base.Utils.RawPrint.ConvertidoresCampos
+{
+    public class ConvertidorCampoMoneda : ConvertidorCampoBase
+    {
+        /// <summary>
+        /// Only boxed decimal values print, with two decimals and group separators from the current
+        /// culture. Integers or doubles print empty.
+        /// </summary>
+        public override string Convertir(Tag Tag, object ValorCampo)
+        {
+            if (ValorCampo != null)
+            {
+                decimal? tryDecimal = ValorCampo as decimal?;
+                if (tryDecimal.HasValue)
+                {
+                    return $"{tryDecimal:N2}";
+                }
+            }
+
+            return string.Empty;
+        }
+    }
+}
