@@ -183,7 +183,7 @@ public class LogHandler
     ///     Log warning message
     /// </summary>
     /// <param name="message"></param>
-    public static void LogWarning(string message, Exception error, LogType type = LogType.General)
+    public static void LogWarning(string message, Exception error = null, LogType type = LogType.General)
     {
         if (Serilog.Log.IsEnabled(Serilog.Events.LogEventLevel.Warning))
         {

@@ -153,7 +153,7 @@ public static class Fechas
         }
     }
 
-    public static DateTime QuitarHora(DateTime fecha)
+    public static DateTime QuitarHora(this DateTime fecha)
     {
         return fecha.Date;
     }

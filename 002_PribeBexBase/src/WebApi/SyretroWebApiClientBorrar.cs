@@ -244,6 +244,21 @@ namespace PribeBex.Base.WebApi
             return new LanzadorConsent();
         }
 
+        public virtual string GetCodeUrl(bool forzarPrompt)
+        {
+            throw new NotImplementedException();
+        }
+
+        public virtual RestRequest GetOauthTokenRequestDesdeCode(string Code)
+        {
+            throw new NotImplementedException();
+        }
+
+        public virtual RestRequest RefreshTokenRequest()
+        {
+            throw new NotImplementedException();
+        }
+
         public virtual async Task<bool> LanzarPromptAutorizacion()
         {
             var consent = GetLanzadorConsent();
@@ -388,7 +403,7 @@ namespace PribeBex.Base.WebApi
             }
 
             var r = PrepararRequest(resource, param, metodo);
-            return await Ejecutar<T>(r, baseUrl, false, incluirToken: incluirToken);
+            return await Ejecutar<T>(r, baseUrl, false, IncluirToken: incluirToken);
         }
 
         /// <summary>

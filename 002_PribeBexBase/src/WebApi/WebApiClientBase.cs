@@ -1,6 +1,7 @@
 using PribeBex.Base.Log;
 using RestSharp;
 using RestSharp.Authenticators.Digest;
+using RestSharp.Serializers.Json;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -13,6 +13,9 @@ public abstract class EmulacionImpresionBase
     /// <summary>
     /// Estandar en Europa Occidental 
     /// </summary>
+    // cp437, ibm850 and gb18030 are only found by name once the code pages provider is registered.
+    static EmulacionImpresionBase() => Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+
     public const string EmulacionCodePagePredeterminado = "cp437";
 
     /// <summary>

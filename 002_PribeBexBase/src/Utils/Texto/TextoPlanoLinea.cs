@@ -133,7 +133,7 @@ public class TextoPlanoLinea
             // Without a currency model, QuitarDecimales uses "#.####", which drops trailing zeros
             // and shows up to four decimals; otherwise N2 is used, so 1234.5 becomes "1,234.50" in
             // an en-US culture.
-            return MonedaModelMonto != null ? MonedaModelMonto.MontoFormateado(Monto) :
+            return MonedaModelMonto != null ? MonedaModelMonto.MontoFormateado(Monto, true) :
                 string.Format(QuitarDecimales ? "{0:#.####}" : "{0:N2}", Monto);
         }
     }
