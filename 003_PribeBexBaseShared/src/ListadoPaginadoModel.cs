@@ -52,12 +52,12 @@ namespace PribeBex.Base.Shared
         }
 
         /// <summary>
-        /// True once the offset reaches the page after the last full one; with an exact fit, e.g.
-        /// 20 at 10, that page is empty.
+        /// True once the offset reaches the last page; with an exact fit, e.g. 20 at 10, that is
+        /// the second page.
         /// </summary>
         public bool PaginaEsUltima()
         {
-            var offsetMinInclusive = NumeroDePaginasEnteras * this.ElementosPagina;
+            var offsetMinInclusive = (NumeroDePaginas - 1) * this.ElementosPagina;
 
             return (Offset >= offsetMinInclusive);
         }

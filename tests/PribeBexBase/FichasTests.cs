@@ -110,8 +110,9 @@ public class FichasTests
         ficha.Limpiar();
         Assert.False(ficha.Campos.HayCampoDirty());
         ficha.Campos.Add(new Campo("Codigo", false));
+        ficha.Campos.Add(new Campo("Fecha", false));
         Assert.False(ficha.Campos.Valido());
-        Assert.Equal("Codigo requerido", ficha.Campos.TextoValidacion().Trim());
+        Assert.Equal(["Codigo requerido", "Fecha requerido"], ficha.Campos.TextoValidacion().Trim().Split(Environment.NewLine));
     }
 
     [Fact]
@@ -119,6 +120,10 @@ public class FichasTests
     {
         var factura = new Factura { TituloSingular = "Factura", EstadoActual = EstadoTransaccion.Anulada };
         Assert.Equal("Factura  anulada", TransaccionBaseBaseBase.MensajeExitoAccionTransaccion(factura));
+        Assert.True(factura.ConcurrenciaOK());
+        factura.SemaforoConcurrencia.EstablecerValor([1]);
+        factura.SemaforoConcurrencia.Validar([2]);
+        Assert.False(factura.ConcurrenciaOK());
         factura.Femenino = false;
         factura.EstadoActual = EstadoTransaccion.Valida;
         Assert.EndsWith(" validado", TransaccionBaseBaseBase.MensajeExitoAccionTransaccion(factura));

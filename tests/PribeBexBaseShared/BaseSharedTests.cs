@@ -42,6 +42,11 @@ public class BaseSharedTests
         Assert.Equal(24, p.Offset);
         Assert.True(p.PaginaEsUltima());
         Assert.Equal(24, PaginacionModel.GetPaginacion(p).Offset);
+        var exacta = new PaginacionModel { ElementosPagina = 10, TotalElementos = 20 };
+        exacta.EstablecerPagina(2);
+        Assert.True(exacta.PaginaEsUltima());
+        exacta.EstablecerPagina(1);
+        Assert.False(exacta.PaginaEsUltima());
         Assert.Equal("b", new ListadoPaginadoModel<string> { Resultados = ["b", "c"] }.PrimerElemento());
         Assert.Null(new ListadoPaginadoModel<string>().PrimerElemento());
     }

@@ -9,11 +9,11 @@ public partial class BaseDataFormObject : BaseDataObject
     public const string GrupoGeneral = "General";
 
     /// <summary>
-    /// This overload of TryValidateObject checks only [Required] members and type-level attributes,
-    /// not ranges or lengths. Without a results list, the individual errors are discarded.
+    /// Checks every validation attribute of every property (ranges and lengths too). Without a
+    /// results list, the individual errors are discarded.
     /// </summary>
     [Display]
-    public virtual bool EsValido => Validator.TryValidateObject(this, this.ContextoValidacion, null);
+    public virtual bool EsValido => Validator.TryValidateObject(this, this.ContextoValidacion, null, true);
 
     [ObservableProperty]
     private string subTituloDataForm;

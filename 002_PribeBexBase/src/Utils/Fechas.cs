@@ -86,7 +86,7 @@ public static class Fechas
         Calendar cal = CI.Calendar;
         int currentWeekNumber = cal.GetWeekOfYear(fechaReferencia,
             CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-        return PrimeraFechaDeSemana(currentWeekNumber, fechaReferencia.Year);
+        return PrimeraFechaDeSemana(currentWeekNumber, fechaReferencia.Month == 1 && currentWeekNumber >= 52 ? fechaReferencia.Year - 1 : fechaReferencia.Year);
     }
 
     // Devuelve el día 1 o el día 16 del mes según la quincena de la fecha de referencia
@@ -247,7 +247,7 @@ public static class Fechas
             return string.Format(Res.Texto.FechaHaceTiempoDias, ts.Days);
         if (delta < 12 * 30 * 24 * 60 * 60)
         {
-            int months = Convert.ToInt32(Math.Floor((double)ts.Days) / 30);
+            int months = Convert.ToInt32(Math.Floor((double)ts.Days / 30));
             if (months > 1)
                 return string.Format(Res.Texto.FechaHaceTiempoMeses, months);
             else
@@ -328,6 +328,8 @@ public static class Fechas
                 return Res.Texto.DiaSemanaViernes;
             case DayOfWeek.Saturday:
                 return Res.Texto.DiaSemanaSabado;
+            case DayOfWeek.Sunday:
+                return Res.Texto.DiaSemanaDomingo;
             default:
                 return null;
         }

@@ -324,7 +324,7 @@ public static class Numeros
         }
         else if (value < new decimal(Billon))
         {
-            Num2Text = ToText(Math.Truncate(value / new decimal(Millon))) + " MILLONES ";
+            Num2Text = ToText(Math.Truncate(value / new decimal(Millon))) + " MILLONES";
             if ((value - Math.Truncate(value / new decimal(Millon)) * new decimal(Millon)) > decimal.Zero)
             {
                 Num2Text = Num2Text + " " + ToText(value - Math.Truncate(value / new decimal(Millon)) * new decimal(Millon));

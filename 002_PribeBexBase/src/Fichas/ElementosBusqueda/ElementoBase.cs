@@ -45,10 +45,9 @@ namespace PribeBex.Base.Fichas.ElementosBusqueda
 
         #region Interfaces
         /// <summary>
-        /// Uses the reference hash while Equals compares keys, so two equal elements can hash
-        /// differently in dictionaries and sets.
+        /// Hashes the key, as Equals compares keys; without a key the reference hash is used.
         /// </summary>
-        public override int GetHashCode() => base.GetHashCode();
+        public override int GetHashCode() => ClavePrincipal is null ? base.GetHashCode() : ClavePrincipal.GetHashCode();
 
         /// <summary>
         /// An element with a null key is never equal to anything, including itself.

@@ -222,7 +222,7 @@ public abstract class TransaccionBaseBaseBase : IProporcionaExcepcionManejada, I
 
     public bool ConcurrenciaOK()
     {
-        return false;
+        return !SemaforoConcurrencia.HuboError;
     }
 
     protected void InicializarCorrelativos()

@@ -26,8 +26,7 @@ namespace PribeBex.Base.Utils.Imei
                 retorno = true;
             }
 
-            // A 15-character hex serial must pass the Luhn check in base 16. Dropping to 14
-            // characters only changes the local copy.
+            // A 15-character hex serial must pass the Luhn check in base 16.
             if (!retorno && vMatch(Entrada, "^([0-9A-F]){15}$"))
             {
                 // VERDADERO-ACTIVACION HASH.
@@ -156,7 +155,7 @@ namespace PribeBex.Base.Utils.Imei
                 }
                 else if (TipoMeidReal == TipoMEID.MEID_HEX)
                 {
-                    SerialSalida = HaciaDecMEID(SerialEntrada);
+                    SerialSalida = HaciaDecMEID(SerialEntrada.Left(14));
                 }
                 else if (TipoMeidReal == TipoMEID.ESN_HEX)
                 {
@@ -170,8 +169,7 @@ namespace PribeBex.Base.Utils.Imei
 
         /// <summary>
         /// A 14-character MEID becomes 10 decimal digits from the first 8 hex digits plus 8 from
-        /// the last 6. For a 15-character input Parte1 stays null, so only the last 8 digits come
-        /// back.
+        /// the last 6. For any other length Parte1 stays null, so only the last 8 digits come back.
         /// </summary>
         private static string HaciaDecMEID(string texto)
         {
@@ -253,8 +251,6 @@ namespace PribeBex.Base.Utils.Imei
                 {
                     int TmpInt = int.Parse(SerialEntrada.Right(8));
                     SerialSalida = ("00000000" + Extensiones.Trim(Extensiones.Hex(TmpInt))).Right(6) ?? "";
-                    // The first 10 decimal digits go through Int32 in ConvertDecimalToHex, so
-                    // values above Int32.MaxValue throw there.
                     SerialSalida = ("000000" + Extensiones.Trim(DecimalHexConverter.ConvertDecimalToHex(SerialEntrada.Left(10)))).Right(8) + SerialSalida;
                 }
                 else if (TipoMeidReal == TipoMEID.ESN_DEC)
@@ -291,11 +287,11 @@ namespace PribeBex.Base.Utils.Imei
             string HextString = null;
             int i;
             string TmpStr;
-            decimal NumToConvert;
+            long NumToConvert;
             // Builds the binary digits by repeated halving. Input 0 leaves the string null.
-            for (NumToConvert = Convert.ToInt32(Convert.ToDecimal(DecimalIn2)); NumToConvert != 0; NumToConvert = Convert.ToInt32(NumToConvert / 2))
+            for (NumToConvert = Convert.ToInt64(Convert.ToDecimal(DecimalIn2)); NumToConvert != 0; NumToConvert /= 2)
             {
-                TmpStr = Extensiones.Trim((NumToConvert - (2 * Convert.ToInt32(NumToConvert / 2))).ToString());
+                TmpStr = Extensiones.Trim((NumToConvert % 2).ToString());
                 DecConverterTemp = TmpStr + DecConverterTemp;
             }
 

@@ -39,6 +39,6 @@ public class ColaRawPrinter
     {
         foreach (var pos in Cola)
             if (pos.Listo)
-                await pos.Printer.Impresion();
+                pos.Exito = await pos.Printer.Impresion();
     }
 }

@@ -17,7 +17,6 @@ public class EmulacionImpresionEscP :
 
     public EmulacionImpresionEscP()
     {
-        // Every function an emulation leaves unset stays null; quad is never assigned here.
         italicas = new FuncionImpresion(tituloItalicas, [esc, 52], [esc, 53]);
         comprimida = new FuncionImpresion(tituloComprimida, [0xF], [0x12]);
         saltoPagina = new FuncionImpresion(tituloSaltoPagina, [0x0C]);
@@ -35,6 +34,7 @@ public class EmulacionImpresionEscP :
         // Created without any byte sequence, so its tags are removed and send nothing to this
         // printer type.
         dobleAltura = new FuncionImpresion(tituloDobleAltura);
+        quad = new FuncionImpresion(tituloQuad);
 
         expandida = new FuncionImpresion(tituloExpandida, [esc, 14], [esc, 20]);
 

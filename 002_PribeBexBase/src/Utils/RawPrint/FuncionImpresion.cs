@@ -43,7 +43,7 @@ public class FuncionImpresion
         TituloTag = tituloTag;
         activar = BytesActivar;
         desactivar = Array.Empty<byte>();
-        // Has no closing tag; a closing tag in the text stays as it is.
+        // Has no closing sequence; a closing tag in the text is removed.
         swiche = false;
     }
 
@@ -127,12 +127,10 @@ public class FuncionImpresion
             // by that setter.
             textoAnsi = textoAnsi.Replace(tagAperturaFuncion, ss);
 
-            // exsite desactivar y sustituiremos por nulo o por secuencia desactivar
-            if (Swiche)
-            {
-                var ss2 = sustituirNulo ? string.Empty : desactivarS;
-                textoAnsi = textoAnsi.Replace(tagCierreFuncion, ss2);
-            }
+            // exsite desactivar y sustituiremos por nulo o por secuencia desactivar; sin swiche el
+            // tag de cierre solo se quita
+            var ss2 = sustituirNulo || !Swiche ? string.Empty : desactivarS;
+            textoAnsi = textoAnsi.Replace(tagCierreFuncion, ss2);
         }
 
         return textoAnsi;

@@ -166,7 +166,7 @@ namespace PribeBex.Base.Utils.RawPrint
             // The opening needs a trailing space, so "<ct" does not match "<cti"-like names and a
             // tag with no parameters is never found.
             string apertura = string.Format("<{0} ", nombre);
-            int inicio = texto.IndexOf(apertura, desde);
+            int inicio = texto?.IndexOf(apertura, desde) ?? -1;
             if (inicio > -1)
             {
                 int fin = texto.IndexOf(">", inicio + apertura.Length);

@@ -10,7 +10,7 @@ public class Validacion
     // El método utilizado busca la expresión en Prueba, incluyendo cualquier subcadena.
 
     // Usa el modificador IgnoreCase para ignorar la mayúscula y minúscula.
-    public const string REGEX_VALIDACIONEMAIL = @"^[_a-z0-9-]+(.[a-z0-9-]+)@[a-z0-9-]+(.[a-z0-9-]+)*(.[a-z]{2,4})$";
+    public const string REGEX_VALIDACIONEMAIL = @"^[_a-z0-9-]+(\.[a-z0-9-]+)*@[a-z0-9-]+(\.[a-z0-9-]+)*(\.[a-z]{2,4})$";
 
     /// <summary>
     /// Null input returns false without reaching the regular expression.

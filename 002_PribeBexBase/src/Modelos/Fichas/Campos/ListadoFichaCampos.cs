@@ -21,7 +21,7 @@ public class ListadoFichaCampos : List<IFichaCampoBase>
 
     public bool Valido()
     {
-        return @TrueForAll(X => X.Valido());
+        return @FindAll(X => !X.Valido()).Count == 0;
     }
 
     /// <summary>

@@ -84,9 +84,7 @@ public class ListadoRenglonesSeleccionable<T> : IConsumeBaseDeDatos, IProporcion
             }
             else
             {
-                // With multiselection on, unselected rows are not removed here.
-                if (!_permiteMultiSeleccion)
-                    ListadoSeleccionado.Remove((T)Elemento);
+                ListadoSeleccionado.Remove((T)Elemento);
             }
     }
 

@@ -281,9 +281,8 @@ public class InfoFiscalPE : InfoFiscal
             num2 += numArray[index] * list[index];
         }
 
-        // Convert.ToInt32 rounds instead of truncating, so num4 can fall outside 1 to 11. Only 10
-        // and 11 are remapped below.
-        var num3 = Convert.ToInt32(num2 / 11.0);
+        // num4 falls in 1 to 11; only 10 and 11 are remapped below.
+        var num3 = num2 / 11;
         var num4 = 11 - (num2 - num3 * 11);
         if (num4 == 10)
         {

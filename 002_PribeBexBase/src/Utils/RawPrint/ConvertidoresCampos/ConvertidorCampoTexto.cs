@@ -36,9 +36,9 @@ namespace PribeBex.Base.Utils.RawPrint.ConvertidoresCampos
             if (ValorCampo.GetType() == typeof(decimal))
             {
                 string cadena = ValorCampo.ToString();
-                // Trailing zeros, dots and commas are trimmed from decimals: "12.50" gives "12.5",
-                // and "100" gives "1".
-                return cadena.TrimEnd(",.0".ToCharArray());
+                // Trailing decimal zeros and a bare separator are trimmed: "12.50" gives "12.5",
+                // "10.00" gives "10" and "100" stays "100".
+                return cadena.IndexOfAny(",.".ToCharArray()) < 0 ? cadena : cadena.TrimEnd('0').TrimEnd(",.".ToCharArray());
             }
 
             return ValorCampo.ToString();
