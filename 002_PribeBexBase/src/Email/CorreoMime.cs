@@ -129,7 +129,7 @@ namespace PribeBex.Base.Email
         #region Interface
 
         /// <summary>
-        /// Both branches add only the address; the display name is not used.
+        /// The display name, when given, goes with the address.
         /// </summary>
         public void AgregarDestinatario(string direccionEmail, string? nombre = null)
         {
@@ -140,7 +140,7 @@ namespace PribeBex.Base.Email
             }
             else
             {
-                Destinatarios.Add(MailboxAddress.Parse(direccionEmail));
+                Destinatarios.Add(new MailboxAddress(nombre, MailboxAddress.Parse(direccionEmail).Address));
             }
         }
 

@@ -8,6 +8,12 @@ namespace PribeBex.Base.Media;
 public static class MediaFactory
 {
     /// <summary>
+    /// PhotoRoom's segment and account endpoints; settable to point at another server.
+    /// </summary>
+    public static string UrlSegmentar { get; set; } = "https://sdk.photoroom.com/v1/segment";
+    public static string UrlCuenta { get; set; } = "https://image-api.photoroom.com/v1/account";
+
+    /// <summary>
     /// Replaces the image's bytes and format only on success; on any failure the image stays as it
     /// was.
     /// </summary>
@@ -24,7 +30,7 @@ public static class MediaFactory
         if ((creditos ?? 0) <= 0) 
             return false;
 
-        var request = new RestRequest("https://sdk.photoroom.com/v1/segment", Method.Post);
+        var request = new RestRequest(UrlSegmentar, Method.Post);
         request.AddHeader("x-api-key", apiKey);
         request.AddFile("image_file", imagen.Contenido, $"imagen.{imagen.Formato}");
         request.AddParameter("format", formatoSalida);
@@ -49,7 +55,7 @@ public static class MediaFactory
     /// </summary>
     private static async Task<int?> CreditosDisponibles(string apiKey)
     {
-        var request = new RestRequest("https://image-api.photoroom.com/v1/account");
+        var request = new RestRequest(UrlCuenta);
         request.AddHeader("x-api-key", apiKey);
         using var client = new RestClient();
         var response = await client.ExecuteAsync<AccountDetails>(request);

@@ -263,7 +263,7 @@ namespace PribeBex.Base.WebApi
 
         protected async Task<byte[]> DescargarGet(string resource, string mimeType, List<Parameter> param)
         {
-            Method metodo = Method.Post;
+            Method metodo = Method.Get;
             RestRequest r = PrepararRequest(resource, param, metodo);
             r = r.AddOrUpdateHeader("Accept", mimeType);
             var restClient = InstanciarRestClient();
@@ -408,6 +408,8 @@ namespace PribeBex.Base.WebApi
                 // request again.
                 if (!ret) break;
                 var restClient = InstanciarRestClient(baseUrl);
+                // The token goes into every request that asks for it, except the refresh itself.
+                if (incluirToken && !paraRefrescarToken && UtilizaTokens && !string.IsNullOrWhiteSpace(AccessToken)) ActualizarTokensEnRequest(r);
                 if (UsarTls12)
                 {
                     if (!OperatingSystem.IsBrowser())

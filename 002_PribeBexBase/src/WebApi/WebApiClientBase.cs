@@ -71,7 +71,8 @@ namespace PribeBex.Base.WebApi
 
         public bool ConfiarSiempreEnServidor { get; set; }
         public bool Depurar { get; set; }
-        public string? FormatoAutorizacion { get; set; }
+        // Matches the default UbicacionAutorizacion (HeaderAuthorizationBearer) until that is set.
+        public string? FormatoAutorizacion { get; set; } = "Bearer {0}";
         public bool ModoCamelCase { get; protected set; } = false;
         public string? MotivoAutorizacion { get; set; } = null!;
         public string? NombreAplicacionSolicitante { get; protected set; }

@@ -373,6 +373,8 @@ namespace PribeBex.Base.WebApi
                 if (!instanciarCliente) break;
 
                 RestClient restClient = InstanciarRestClient(baseUrl);
+                // The token goes into every request that asks for it, except the refresh itself.
+                if (incluirToken && !paraRefrescarToken && UtilizaTokens && !string.IsNullOrWhiteSpace(AccessToken)) ActualizarTokensEnRequest(r);
                 // This sets a process-wide setting, so it also affects other HTTP code in the
                 // process.
                 if (UsarTls12) ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;

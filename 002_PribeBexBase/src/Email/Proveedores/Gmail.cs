@@ -50,9 +50,8 @@ namespace PribeBex.Base.Email.Proveedores
 
             UserMessage item = await WebApiClient.SendMensaje(body);
 
-            // A null response is the only failure signal here; a response object carrying an error
-            // still counts as sent.
-            return item is not null;
+            // A null response or one carrying Gmail's error counts as not sent.
+            return item is not null && !item.ObjetoErrorTieneError();
         }
 
         public override Task<bool> InsertarMensaje(MimeMessage Mensaje)

@@ -21,10 +21,17 @@ namespace PribeBex.Base.Email.Proveedores.WebApiClients
         private const string UsuarioMe = "me";
         private readonly bool puedeInsertar;
 
+        /// <summary>
+        /// Base of the OAuth2 endpoints (authorization and token) and of Gmail's upload API; the
+        /// Gmail API base is ApiBaseUrl. They default to Google's and may point at another server.
+        /// </summary>
+        public string UrlAutorizacion { get; set; } = BASEURL_GOOGLEAPI_AUTH;
+        public string UrlGmailUpload { get; set; } = BASEURL_GOOGLEAPI_GMAIL_UPLOAD;
+
         public GmailWebApiClient(string credencialesEnc, bool puedeInsertar) : base(credencialesEnc)
         {
-            Configurar();
             this.puedeInsertar = puedeInsertar;
+            Configurar();
         }
 
         private void Configurar()
@@ -70,13 +77,13 @@ namespace PribeBex.Base.Email.Proveedores.WebApiClients
             // call.
             if (!puedeInsertar)
             {
-                query = $"https://accounts.google.com/o/oauth2/auth?response_type=code&client_id={ClientId}&redirect_uri={EncodeURL}&scope={Scopes}&state=/profile&access_type=offline&prompt={ValorQueryStringOauthPrompt(forzarPrompt)}";
+                query = $"{UrlAutorizacion}/o/oauth2/auth?response_type=code&client_id={ClientId}&redirect_uri={EncodeURL}&scope={Scopes}&state=/profile&access_type=offline&prompt={ValorQueryStringOauthPrompt(forzarPrompt)}";
             }
             else
             {
                 // Scopes are joined with '+', which the query string decodes as spaces, the
                 // separator OAuth expects.
-                query = $"https://accounts.google.com/o/oauth2/auth?response_type=code&client_id={ClientId}&redirect_uri={EncodeURL}&scope={Scopes}+{Scopes1}+{Scopes2}+{Scopes3}+{Scopes4}&state=/profile&access_type=offline&prompt={ValorQueryStringOauthPrompt(forzarPrompt)}";
+                query = $"{UrlAutorizacion}/o/oauth2/auth?response_type=code&client_id={ClientId}&redirect_uri={EncodeURL}&scope={Scopes}+{Scopes1}+{Scopes2}+{Scopes3}+{Scopes4}&state=/profile&access_type=offline&prompt={ValorQueryStringOauthPrompt(forzarPrompt)}";
 
             }
 
@@ -86,7 +93,7 @@ namespace PribeBex.Base.Email.Proveedores.WebApiClients
         public async override Task<bool> RefrescarTokens()
         {
             RestRequest request = RefreshTokenRequest();
-            Token item = await Ejecutar<Token>(request, BASEURL_GOOGLEAPI_AUTH, false, true, true);
+            Token item = await Ejecutar<Token>(request, UrlAutorizacion, false, true, true);
 
             if (item != null)
             {
@@ -105,7 +112,7 @@ namespace PribeBex.Base.Email.Proveedores.WebApiClients
 
         public async override Task<bool> CambiarCodigoPorToken(RestRequest Request)
         {
-            Token item = await Ejecutar<Token>(Request, BASEURL_GOOGLEAPI_AUTH, false, true, true);
+            Token item = await Ejecutar<Token>(Request, UrlAutorizacion, false, true, true);
 
 
             if (item != null)
@@ -183,7 +190,7 @@ namespace PribeBex.Base.Email.Proveedores.WebApiClients
             request.AddQueryParameter("uploadType", "media", true);
             request.AddParameter("message/rfc822", body, ParameterType.RequestBody, true);
 
-            return await Ejecutar<UserMessage>(request, BASEURL_GOOGLEAPI_GMAIL_UPLOAD, true, false, true);
+            return await Ejecutar<UserMessage>(request, UrlGmailUpload, true, false, true);
         }
 
         public async Task<UserMessage> InsertMensaje(byte[] body)
@@ -205,7 +212,7 @@ namespace PribeBex.Base.Email.Proveedores.WebApiClients
                 request.AddParameter("labelIds", LABEL_INBOX, ParameterType.RequestBody, true);
             }
 
-            UserMessage item = await Ejecutar<UserMessage>(request, BASEURL_GOOGLEAPI_GMAIL_UPLOAD, true, false, true);
+            UserMessage item = await Ejecutar<UserMessage>(request, UrlGmailUpload, true, false, true);
 
             if (item is not null && !item.ObjetoErrorTieneError())
             {
