@@ -64,11 +64,12 @@ public static class SeedCert
         {
             // The private key and the certificate go to separate files, named by ArchivoPemEcc and
             // ArchivoPemCert.
+            // Written in the content root, where the host reads them.
             var pemEcc = export.PemExportRsaPrivateKey(rsaCertificate);
-            File.WriteAllText(ArchivoPemEcc(environment), pemEcc);
+            File.WriteAllText(Path.Combine(environment?.ContentRootPath ?? "", ArchivoPemEcc(environment)), pemEcc);
 
             var pemCert = export.PemExportPublicKeyCertificate(rsaCertificate);
-            File.WriteAllText(ArchivoPemCert(environment), pemCert);
+            File.WriteAllText(Path.Combine(environment?.ContentRootPath ?? "", ArchivoPemCert(environment)), pemCert);
 
             Log.Information("Certificados Creados");
         }
