@@ -23,6 +23,8 @@ using PribeBex.Srv.Res;
 using Microsoft.Extensions.FileProviders;
 using Serilog;
 using System.IO;
+using BelleRex.Pages.Portal;
+using Open.IdentityServer.EntityFramework.DbContexts;
 
 namespace BelleRex
 {
@@ -267,6 +269,11 @@ namespace BelleRex
             // Migrations for the operational store are looked up in this app's assembly, not in
             // the IdentityServer library.
             string migrationsAssembly = typeof(Program).Assembly.FullName;
+
+            // The clients listed by the portal, in the same database.
+            s.AddDbContext<ConfigurationDbContext>(options =>
+                options.UseSqlServer(connectionString, o => o.MigrationsAssembly(migrationsAssembly)));
+            s.AddScoped<ClientRepository>();
             var identityServerBuilder = s.AddIdentityServer(options =>
             {
                 options.Events.RaiseErrorEvents = true;

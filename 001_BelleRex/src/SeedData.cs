@@ -37,11 +37,13 @@ public class SeedData
             // The grant store is optional. When it is not registered, it counts as reachable and
             // fully migrated.
             var persisted = scope.ServiceProvider.GetService<PersistedGrantDbContext>();
+            var configuracion = scope.ServiceProvider.GetService<ConfigurationDbContext>();
 
             var canConnectApp = context.Database.CanConnect();
             var pendingApp = context.Database.GetPendingMigrations().Any();
             var canConnectPersisted = persisted?.Database.CanConnect() ?? true;
-            var pendingPersisted = persisted?.Database.GetPendingMigrations().Any() == true;
+            var pendingPersisted = persisted?.Database.GetPendingMigrations().Any() == true
+                || configuracion?.Database.GetPendingMigrations().Any() == true;
             // Seeding runs only when a database is unreachable or has pending migrations. When
             // both are up to date, the method returns early and roles and the admin user are not
             // checked again.
@@ -89,6 +91,10 @@ public class SeedData
                     // The application database is migrated first. If that throws, the grant store
                     // is left unmigrated and seeding is skipped by the outer catch.
                     await persisted.Database.MigrateAsync();
+                }
+                if (configuracion != null)
+                {
+                    await configuracion.Database.MigrateAsync();
                 }
 
                 Log.Information("Migraciones aplicadas. Verificando datos predeterminados. DBs: {AppDb}{PersistedDb}", appDbName, persisted != null ? ", " + persistedDbName : string.Empty);

@@ -99,6 +99,11 @@ namespace Open.IdentityServer.Models
     {
     }
 
+    public class AuthorizationRequest : IS4.AuthorizationRequest
+    {
+        public IS4.Client Client { get; set; }
+    }
+
     public class ProfileDataRequestContext
     {
         public ClaimsPrincipal Subject { get; set; }

@@ -20,10 +20,26 @@ namespace Open.IdentityServer.Services
     public interface IIdentityServerInteractionService
     {
         Task<ErrorMessage> GetErrorContextAsync(string errorId);
+
+        /// <summary>The authorization request behind a return URL, with its client; null for any other URL.</summary>
+        Task<AuthorizationRequest> GetAuthorizationContextAsync(string returnUrl);
     }
 
-    internal class InteraccionIdentityServer(IdentityServer4.Services.IIdentityServerInteractionService interaccion) : IIdentityServerInteractionService
+    internal class InteraccionIdentityServer(IdentityServer4.Services.IIdentityServerInteractionService interaccion, IClientStore clientes) : IIdentityServerInteractionService
     {
+        public async Task<AuthorizationRequest> GetAuthorizationContextAsync(string returnUrl)
+        {
+            var contexto = await interaccion.GetAuthorizationContextAsync(returnUrl);
+            return contexto == null ? null : new AuthorizationRequest
+            {
+                ClientId = contexto.ClientId,
+                RedirectUri = contexto.RedirectUri,
+                IdP = contexto.IdP,
+                LoginHint = contexto.LoginHint,
+                Client = await clientes.FindEnabledClientByIdAsync(contexto.ClientId)
+            };
+        }
+
         public async Task<ErrorMessage> GetErrorContextAsync(string errorId)
         {
             var error = await interaccion.GetErrorContextAsync(errorId);

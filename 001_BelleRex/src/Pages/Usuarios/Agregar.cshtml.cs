@@ -52,6 +52,8 @@ namespace BelleRex.Pages.Usuarios
                 // so the new user gets a generated password by default.
                 bool generarContraseña = !(_credenciales.Value?.TieneGmail ?? false);
                 var result = await UsuariosHelper.RegistrarUsuario(_userManager, View, generarContraseña);
+                // The generated password reaches the admin on the page that follows.
+                if (generarContraseña && result.Succeeded) TempData["ContrasenaGenerada"] = View.Contrasena;
                 // The helper's IdentityResult decides whether this redirect reports success or the
                 // errors.
                 return RedirigirSegunIdentityResult(result, View.Email, Texto.AlertInfoUsuarioCreadoOk, null, null, null, View.Email);
