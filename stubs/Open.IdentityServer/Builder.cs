@@ -3,7 +3,6 @@ using System.Security.Cryptography.X509Certificates;
 using IdentityServer4.Services;
 using IdentityServer4.Stores;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.Extensions.Options;
 using Open.IdentityServer.Configuration;
 using Open.IdentityServer.EntityFramework.DbContexts;
 using Open.IdentityServer.EntityFramework.Storage;
