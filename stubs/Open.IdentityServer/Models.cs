@@ -108,15 +108,12 @@ namespace Open.IdentityServer.Models
     {
         public ClaimsPrincipal Subject { get; set; }
         public IEnumerable<string> RequestedClaimTypes { get; set; }
-        public string ClientId { get; set; }
-        public string Caller { get; set; }
         public List<Claim> IssuedClaims { get; set; } = new();
     }
 
     public class IsActiveContext
     {
         public ClaimsPrincipal Subject { get; set; }
-        public string ClientId { get; set; }
         public bool IsActive { get; set; } = true;
     }
 }

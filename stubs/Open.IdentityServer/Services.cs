@@ -33,9 +33,6 @@ namespace Open.IdentityServer.Services
             return contexto == null ? null : new AuthorizationRequest
             {
                 ClientId = contexto.ClientId,
-                RedirectUri = contexto.RedirectUri,
-                IdP = contexto.IdP,
-                LoginHint = contexto.LoginHint,
                 Client = await clientes.FindEnabledClientByIdAsync(contexto.ClientId)
             };
         }
@@ -66,8 +63,6 @@ namespace Open.IdentityServer.Services
             {
                 Subject = context.Subject,
                 RequestedClaimTypes = context.RequestedClaimTypes,
-                ClientId = context.Client?.ClientId,
-                Caller = context.Caller,
                 IssuedClaims = context.IssuedClaims
             };
             await servicio.GetProfileDataAsync(contexto);
@@ -76,7 +71,7 @@ namespace Open.IdentityServer.Services
 
         public async Task IsActiveAsync(IS4.IsActiveContext context)
         {
-            var contexto = new IsActiveContext { Subject = context.Subject, ClientId = context.Client?.ClientId, IsActive = context.IsActive };
+            var contexto = new IsActiveContext { Subject = context.Subject, IsActive = context.IsActive };
             await servicio.IsActiveAsync(contexto);
             context.IsActive = contexto.IsActive;
         }

@@ -28,8 +28,6 @@ public static class Extensiones
     /// </summary>
     public static int Asc(this string texto) => string.IsNullOrEmpty(texto) ? 0 : texto[0];
 
-    public static int Asc(this char caracter) => caracter;
-
     public static string Hex(this int numero) => VB.Conversion.Hex(numero);
 
     public static bool IsNumeric(this string texto) => VB.Information.IsNumeric(texto);
