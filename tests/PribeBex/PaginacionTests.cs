@@ -20,7 +20,7 @@ public class PaginacionTests
     {
         var p = new Paginacion { Offset = 10, LimitePagina = 10, TotalElementos = 35 };
         Assert.Equal(Enumerable.Range(10, 10), p.Aplicar(Enumerable.Range(0, 35).AsQueryable()));
-        Assert.Equal("Elementos del 10 al 20", p.ToString());
+        Assert.Equal("Elementos del 11 al 20", p.ToString());
         p.Offset = 0;
         Assert.Equal("Primeros 10 elementos", p.ToString());
         p.TotalElementos = 5;

@@ -5,6 +5,8 @@ using PribeBex.Base.Fichas.ListadosRapidos.Claves;
 using PribeBex.Base.Modelos.Fichas.Renglones;
 using PribeBex.Base.MVVM;
 using PribeBex.Base.Tipos;
+using PribeBex.Base.Tipos.Semanas;
+using PribeBex.Base.UI.Controles.Models;
 using PribeBex.Base.Utils;
 using PribeBex.Base.Utils.Cifrado;
 using PribeBex.Base.Utils.Fiscal;
@@ -26,12 +28,21 @@ public class CorreccionesTests
         Assert.Equal("un mes", Fechas.DescripcionLapso(TimeSpan.FromDays(45)));
         Assert.Equal(new DateTime(2022, 12, 26), Fechas.PrimeraFechaDeSemana(new DateTime(2023, 1, 1)));
         Assert.Equal(new DateTime(2024, 12, 30), Fechas.PrimeraFechaDeSemana(new DateTime(2025, 1, 1)));
+        Assert.EndsWith("08:00:00 a 14:30:00", new RangoFechas(new DateTime(2024, 5, 2, 8, 0, 0), new DateTime(2024, 5, 2, 14, 30, 0)).DescripcionHoras);
+        var finDeSemana = new DiasSeleccionadosSemana();
+        finDeSemana.Sabado.Seleccionado = finDeSemana.Domingo.Seleccionado = true;
+        Assert.Equal(2, finDeSemana.NumeroDiasSeleccionados);
     }
 
     [Fact]
     public void Numeros_MillonesSinDobleEspacio()
     {
         Assert.Equal("DOS MILLONES QUINIENTOS MIL CON 00/100", 2500000m.Enletras());
+        Assert.Equal("CIEN CON 05/100", 100.05m.Enletras());
+        Assert.Equal("VEINTIUN MIL QUINIENTOS CON 00/100", 21500m.Enletras());
+        Assert.Equal("TREINTA Y UN MILLONES CON 00/100", 31000000m.Enletras());
+        Assert.Equal("CIENTO UN MIL CON 00/100", 101000m.Enletras());
+        Assert.Equal("VEINTIUNO CON 00/100", 21m.Enletras());
     }
 
     [Fact]
@@ -53,7 +64,7 @@ public class CorreccionesTests
     [Fact]
     public void InfoFiscalPE_DigitoTruncado()
     {
-        Assert.NotNull(InfoFiscal.ObtenerInfoFiscalPaisID("20131312955", "pe"));
+        Assert.Equal("RUC", InfoFiscal.ObtenerInfoFiscalPaisID("20131312955", "pe").EtiquetaInfoFiscal);
     }
 
     [Fact]
@@ -83,6 +94,10 @@ public class CorreccionesTests
         ticket.Lineas.Add(new TextoPlanoLinea("Hola", "centrar"));
         Assert.Equal([0x1B, 0x61, 0x01, (byte)'H', (byte)'o', (byte)'l', (byte)'a', .. Enumerable.Repeat((byte)' ', 6), 0x0A],
             new EmulacionImpresionEscPos().Sustituir(ticket.TotalLineas().Single()));
+
+        var bienvenida = new TextoPlano(30);
+        bienvenida.Lineas.Add(new TextoPlanoLinea("BIENVENIDOS A LA TIENDA LA ESQUINA", AlineacionTexto.Centro, false, null));
+        Assert.Equal(["  BIENVENIDOS A LA TIENDA LA  ", "           ESQUINA            "], bienvenida.TotalLineas());
     }
 
     class Impresora : IRawPrinter
@@ -125,6 +140,11 @@ public class CorreccionesTests
         Assert.Equal([b], renglones.ListadoSeleccionado);
         renglones.Limpiar();
         Assert.Empty(renglones.ListadoSeleccionado);
+
+        renglones = new Renglones(3);
+        renglones.Listado[2].Seleccionado = true;
+        renglones.Listado.ForEach(r => r.Seleccionado = true);
+        Assert.Equal([renglones.Listado[2], renglones.Listado[0], renglones.Listado[1]], renglones.ListadoSeleccionado);
     }
 
     [Fact]
@@ -136,11 +156,14 @@ public class CorreccionesTests
             new() { ClavePrincipal = new ClaveBaseString("X") }
         };
         Assert.Single(conjunto);
+        Assert.Contains(new SelectorOpcion(3, "Otra"), new HashSet<SelectorOpcion> { new(3, "Tres") });
     }
 
     public class Rango : BaseDataFormObject
     {
+        private decimal monto;
         [Range(1, 10)] public int Valor { get; set; }
+        public decimal Monto { get => monto; set => ActualizarCampo(ref monto, value); }
     }
 
     [Fact]
@@ -148,5 +171,11 @@ public class CorreccionesTests
     {
         Assert.False(new Rango { Valor = 50 }.EsValido);
         Assert.True(new Rango { Valor = 5 }.EsValido);
+
+        var cambios = new List<string>();
+        var rango = new Rango();
+        rango.PropertyChanged += (_, e) => cambios.Add(e.PropertyName);
+        rango.Monto = 3;
+        Assert.Equal(["Monto", "EsValido"], cambios);
     }
 }

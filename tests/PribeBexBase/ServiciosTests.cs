@@ -36,7 +36,7 @@ public class ServiciosTests
         var credenciales = Encriptor.Encrypt("""{"installed":{"client_id":"cliente","client_secret":"secreto","redirect_uris":["http://localhost"]}}""");
         var cliente = new GmailWebApiClient(credenciales, true) { ApiBaseUrl = $"{url}/gmail/v1", UrlAutorizacion = url, UrlGmailUpload = $"{url}/upload/gmail/v1" };
         using var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
-        var consentimiento = await http.GetAsync(cliente.GetCodeUrl(false));
+        var consentimiento = await http.GetAsync(cliente.AutorizacionOAuth2.UrlIniciarConsent);
         Assert.True(cliente.AutorizacionOAuth2.CodigoObtenidoOk(consentimiento.Headers.Location!.ToString()));
         Assert.True(await cliente.GuardarTokenDesdeCodigo());
         return (servidor, new GmailPrueba(cliente), app);

@@ -2,6 +2,7 @@ using System.Text;
 using PribeBex.Base.Tipos;
 using PribeBex.Base.Tipos.Dinero;
 using PribeBex.Base.Tipos.Impuestos.Nacionales.Iva;
+using PribeBex.Base.Tipos.Listas;
 using PribeBex.Base.Tipos.Semanas;
 using PribeBex.Base.Utils;
 using PribeBex.Base.Utils.Cifrado;
@@ -129,5 +130,36 @@ public class UtilsTests
     {
         Assert.Equal(["ana@ejemplo.example", "luis.p@otro.example"],
             Validacion.ListadoEmails("Escribir a Ana@Ejemplo.example, luis.p@otro.example o ana@ejemplo.example"));
+    }
+
+    [Fact]
+    public async Task IteracionesAsincronas()
+    {
+        var vistos = new List<int>();
+        Assert.False(await new[] { 1, 2, 3 }.TrueForAllAsync(async n => { vistos.Add(n); await Task.Yield(); return n < 2; }));
+        Assert.Equal([1, 2], vistos);
+        Assert.True(await Enumerable.Range(0, 20).TrueForAllParallelAsync(async n => { await Task.Delay(1); return n >= 0; }, 4));
+        Assert.False(await Enumerable.Range(0, 20).TrueForAllParallelAsync(n => Task.FromResult(n != 7)));
+    }
+
+    [Fact]
+    public async Task ListasObservablesYTotalizador()
+    {
+        var lista = new SmartObservable<int> { 1, 2, 3, 4 };
+        lista.EstablecerLista([5, 6, 7], n => n != 6);
+        Assert.Equal([5, 7], lista);
+
+        var totalizador = new TotalizadorLista<decimal>(m => m);
+        var montos = totalizador.NuevaColeccion<decimal>();
+        montos.Add(1);
+        montos.Add(2);
+        montos.Add(3.5m);
+        Assert.Equal(6.5m, totalizador.Total);
+        montos.Remove(2);
+        Assert.Equal(4.5m, totalizador.Total);
+
+        totalizador.Total = 0;
+        await totalizador.Refrescar([1, 2, 3.5m]).WaitAsync(TimeSpan.FromSeconds(5));
+        Assert.Equal(6.5m, totalizador.Total);
     }
 }

@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations;
+using System.Runtime.CompilerServices;
 using CommunityToolkit.Mvvm.ComponentModel;
 
 namespace PribeBex.Base.MVVM;
@@ -33,9 +34,9 @@ public partial class BaseDataFormObject : BaseDataObject
     /// Raises EsValido as well, but only when the value actually changed, so bindings re-read
     /// validity.
     /// </summary>
-    protected bool ActualizarCampo<T>(ref T field, T newValue)
+    protected bool ActualizarCampo<T>(ref T field, T newValue, [CallerMemberName] string? propertyName = null)
     {
-        var changed = this.SetProperty(ref field, newValue);
+        var changed = this.SetProperty(ref field, newValue, propertyName);
 
         if (changed)
         {

@@ -235,11 +235,11 @@ public class RangoFechas : RangoFechasModel
         {
             if (MismoDia)
             {
-                return string.Format("{0:dd/MMM/yyyy} {0:hh:mm:ss} a {1:hh:mm:ss}", base.Desde, base.Hasta);
+                return string.Format("{0:dd/MMM/yyyy} {0:HH:mm:ss} a {1:HH:mm:ss}", base.Desde, base.Hasta);
             }
             else
             {
-                return string.Format("Del {0:dd/MMM/yyyy} {0:hh:mm:ss} al {1:dd/MMM/yyyy} {1:hh:mm:ss}", base.Desde, base.Hasta);
+                return string.Format("Del {0:dd/MMM/yyyy} {0:HH:mm:ss} al {1:dd/MMM/yyyy} {1:HH:mm:ss}", base.Desde, base.Hasta);
             }
         }
     }

@@ -129,7 +129,7 @@ public static class Numeros
         string decimales;
         if (numdecimales > 0)
         {
-            decimales = " CON " + numdecimales + "/100";
+            decimales = " CON " + numdecimales.ToString("00") + "/100";
         }
         else
         {
@@ -308,7 +308,7 @@ public static class Numeros
         }
         else if (value < new decimal(Millon))
         {
-            Num2Text = ToText(Math.Truncate(value / new decimal(1000))) + " MIL";
+            Num2Text = Apocope(ToText(Math.Truncate(value / new decimal(1000)))) + " MIL";
             if (value % new decimal(1000) > decimal.Zero)
             {
                 Num2Text = Num2Text + " " + ToText(value % new decimal(1000));
@@ -324,7 +324,7 @@ public static class Numeros
         }
         else if (value < new decimal(Billon))
         {
-            Num2Text = ToText(Math.Truncate(value / new decimal(Millon))) + " MILLONES";
+            Num2Text = Apocope(ToText(Math.Truncate(value / new decimal(Millon)))) + " MILLONES";
             if ((value - Math.Truncate(value / new decimal(Millon)) * new decimal(Millon)) > decimal.Zero)
             {
                 Num2Text = Num2Text + " " + ToText(value - Math.Truncate(value / new decimal(Millon)) * new decimal(Millon));
@@ -340,7 +340,7 @@ public static class Numeros
         }
         else
         {
-            Num2Text = ToText(Math.Truncate(value / new decimal(Billon))) + " BILLONES";
+            Num2Text = Apocope(ToText(Math.Truncate(value / new decimal(Billon)))) + " BILLONES";
             if ((value - Math.Truncate(value / new decimal(Billon)) * new decimal(Billon)) > decimal.Zero)
             {
                 Num2Text = Num2Text + " " + ToText(value - Math.Truncate(value / new decimal(Billon)) * new decimal(Billon));
@@ -349,6 +349,9 @@ public static class Numeros
 
         return Num2Text;
     }
+
+    // "UNO" delante de MIL, MILLONES y BILLONES se dice "UN": VEINTIUN MIL, TREINTA Y UN MILLONES
+    private static string Apocope(string texto) => texto.EndsWith("UNO") ? texto[..^1] : texto;
 
     public static byte Numero10(this bool Valor)
     {

@@ -471,10 +471,11 @@ namespace PribeBex.Base.WebApi
                         }
                         else if (respuesta.StatusCode == HttpStatusCode.Unauthorized && !paraRefrescarToken)
                         {
-                            // A 401 after a refresh has already been tried ends the loop, so
-                            // refreshing happens only once per call. Using continue still counts
-                            // the attempt towards MaxIntentos.
-                            if (refrescarToken) break;
+                            // A 401 after a refresh has already been tried, or on a client that
+                            // uses no tokens (Digest), ends the loop, so refreshing happens only
+                            // once per call. Using continue still counts the attempt towards
+                            // MaxIntentos.
+                            if (refrescarToken || !UtilizaTokens) break;
                             refrescarToken = true;
                             continue;
                         }

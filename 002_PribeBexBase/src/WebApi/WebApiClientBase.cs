@@ -46,10 +46,10 @@ namespace PribeBex.Base.WebApi
             get
             {
                 // The OAuth2 helper is built on first access from the current code URL, redirect
-                // URL and parser. Limpiar clears it, so the next access rebuilds it with current
-                // values.
+                // URL, parser and MotivoAutorizacion. Limpiar clears it, so the next access
+                // rebuilds it with current values.
                 return _autorizacionOAuth2 ?? (_autorizacionOAuth2 = new AutorizacionOAuth2(GetCodeUrl(true)!,
-                    RedirectUrl!, CodeParser, TituloServicio, Texto.PribeBex));
+                    RedirectUrl!, CodeParser, TituloServicio, Texto.PribeBex) { Motivo = MotivoAutorizacion });
             }
         }
 

@@ -434,7 +434,8 @@ namespace PribeBex.Base.WebApi
                         }
                         else if (restResponse.StatusCode == HttpStatusCode.Unauthorized && !paraRefrescarToken)
                         {
-                            if (!refrescarToken) refrescarToken = true;
+                            // A client that uses no tokens (Digest) has nothing to refresh.
+                            if (!refrescarToken && UtilizaTokens) refrescarToken = true;
                             else break;
                         }
                         else if (restResponse.StatusCode != HttpStatusCode.TooManyRequests && restResponse.StatusCode != HttpStatusCode.ServiceUnavailable)

@@ -43,12 +43,11 @@ public class TotalizadorLista<TElementoLista> : ObservableObject
     }
 
     /// <summary>
-    /// The caller must start the returned task, because new Task does not run it. The sum is taken
-    /// over a copy of the list.
+    /// The sum is taken over a copy of the list.
     /// </summary>
     public Task Refrescar(ICollection<TElementoLista> lista)
     {
-        return new Task(() =>
+        return Task.Run(() =>
         {
             decimal nuevoTotal = 0;
             lista.ToList().ForEach(e => nuevoTotal += funcionCampoTotal(e));

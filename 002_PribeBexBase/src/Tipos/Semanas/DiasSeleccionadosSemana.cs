@@ -17,8 +17,8 @@ public class DiasSeleccionadosSemana
     {
         get
         {
-            // Sums Monday through Saturday.
-            return  + Lunes.ValorSeleccion +
+            // Sums Sunday through Saturday.
+            return Domingo.ValorSeleccion + Lunes.ValorSeleccion +
             Martes.ValorSeleccion +
             Miercoles.ValorSeleccion +
             Jueves.ValorSeleccion +

@@ -27,12 +27,12 @@ namespace PribeBex.Base.Utils.IO
         }
 
         /// <summary>
-        /// Integer division drops the fraction here: 1536 gives "1 KB", not "1.5 KB".
+        /// Divides by 1024 up to GB at most: 1536 gives "1.5 KB".
         /// </summary>
         public static string TamanoArchivoFormato(Int64 Longitud)
         {
             string[] sizes = { "B", "KB", "MB", "GB" };
-            long len = Longitud;
+            double len = Longitud;
             int order = 0;
             while (len >= 1024 && order + 1 < sizes.Length)
             {
@@ -118,17 +118,16 @@ namespace PribeBex.Base.Utils.IO
                 {
                     Ruta_Borrar(Subdir.FullName);
                 }
-            }
 
-            // GetFiles is reached even when the directory does not exist.
-            foreach (FileInfo ArchivoInterno in Dir.GetFiles())
-            {
-                try
+                foreach (FileInfo ArchivoInterno in Dir.GetFiles())
                 {
-                    ArchivoInterno.Delete();
-                }
-                catch (Exception)
-                {
+                    try
+                    {
+                        ArchivoInterno.Delete();
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }
             }
 

@@ -341,10 +341,11 @@ public class TextoPlanoLinea
                             sb.Append(linea.PadLeft(linea.Length + hueco, Relleno).PadRight(longitudLinea, Relleno));
                         else
                             sb.Append(linea.PadLeft(linea.Length + hueco).PadRight(longitudLinea));
+                        sb.Append(Environment.NewLine);
                     }
                 });
 
-                return EncerrarTag(sb.ToString(), modoHtml);
+                return EncerrarTag(sb.ToString().TrimCRLF(), modoHtml);
             }
             else
                 return EncerrarTag(texto, modoHtml);

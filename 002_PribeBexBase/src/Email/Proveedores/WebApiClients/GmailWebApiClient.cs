@@ -46,7 +46,7 @@ namespace PribeBex.Base.Email.Proveedores.WebApiClients
             TituloServicio = "Gmail®";
 
             ApiBaseUrl = BASEURL_GOOGLEAPI_GMAIL;
-            AutorizacionOAuth2.Motivo = PribeBex.Base.Res.Texto.WebApiMotivoEnviarEmail;
+            MotivoAutorizacion = PribeBex.Base.Res.Texto.WebApiMotivoEnviarEmail;
 
             // Gmail accepts "me" for the authorised user until a real address is known.
             UserId = UsuarioMe;

@@ -68,7 +68,8 @@ public class ListadoRenglonesSeleccionable<T> : IConsumeBaseDeDatos, IProporcion
                     ListadoSeleccionado.Clear();
                 }
 
-                ListadoSeleccionado.Add((T)Elemento);
+                if (!ListadoSeleccionado.Contains((T)Elemento))
+                    ListadoSeleccionado.Add((T)Elemento);
 
                 if (!_permiteMultiSeleccion)
                 {

@@ -40,7 +40,7 @@ namespace PribeBex.Base.UI.Controles.Models
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Indice.GetHashCode();
         }
     }
     public class SelectorOpcion<T> : SelectorOpcion

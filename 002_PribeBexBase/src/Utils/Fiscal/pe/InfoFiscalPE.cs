@@ -14,7 +14,7 @@ public class InfoFiscalPE : InfoFiscal
     #endregion
 
     public override string CodigoArea => "51";
-    public override string EtiquetaInfoFiscal => "RNC";
+    public override string EtiquetaInfoFiscal => "RUC";
 
     public override string ValorSalida
     {

@@ -119,7 +119,7 @@ namespace PribeBex.Base.Fichas.ElementosBusqueda
             // Example: TotalElementos 25 and Offset 20 give a last-page count of 5 elements.
             return !TieneSiguienteOffset
                 ? string.Format(Texto.PaginacionUltimos, TotalElementos - Offset)
-                : string.Format(Texto.PaginacionMedios, Offset, Offset + LimitePagina);
+                : string.Format(Texto.PaginacionMedios, Offset + 1, Offset + LimitePagina);
         }
 
         /// <summary>
