@@ -23,6 +23,9 @@ namespace Open.IdentityServer.Services
 
         /// <summary>The authorization request behind a return URL, with its client; null for any other URL.</summary>
         Task<AuthorizationRequest> GetAuthorizationContextAsync(string returnUrl);
+
+        /// <summary>The end-session request behind a logout id, with the post-logout URI the client registered.</summary>
+        Task<IS4.LogoutRequest> GetLogoutContextAsync(string logoutId);
     }
 
     internal class InteraccionIdentityServer(IdentityServer4.Services.IIdentityServerInteractionService interaccion, IClientStore clientes) : IIdentityServerInteractionService
@@ -36,6 +39,8 @@ namespace Open.IdentityServer.Services
                 Client = await clientes.FindEnabledClientByIdAsync(contexto.ClientId)
             };
         }
+
+        public Task<IS4.LogoutRequest> GetLogoutContextAsync(string logoutId) => interaccion.GetLogoutContextAsync(logoutId);
 
         public async Task<ErrorMessage> GetErrorContextAsync(string errorId)
         {

@@ -30,12 +30,12 @@ public class RoleClaimsProfileService : IProfileService
         {
             // Intentar obtener roles desde el UserManager y añadirlos tanto con el claim estándar
             // como con el claim corto 'role' (usado por los resource handlers cuando buscan 'role').
-            var username = context.Subject?.Identity?.Name;
-            // Subjects without a name get no role claims. Roles are looked up by user name, not by
-            // subject id.
-            if (!string.IsNullOrEmpty(username))
+            var subjectId = context.Subject?.FindFirst("sub")?.Value;
+            // Subjects without a subject id get no role claims. Roles are looked up by the subject
+            // id (the user's id), not by the display name in the "name" claim.
+            if (!string.IsNullOrEmpty(subjectId))
             {
-                var user = await userManager.FindByNameAsync(username);
+                var user = await userManager.FindByIdAsync(subjectId);
                 if (user is not null)
                 {
                     var roles = await userManager.GetRolesAsync(user);
