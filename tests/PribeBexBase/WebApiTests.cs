@@ -89,6 +89,10 @@ public class WebApiTests
         return (app, url, api);
     }
 
+    // The refresh both clients send to the server's /token.
+    static RestRequest SolicitudRefresco(string refreshToken) =>
+        new RestRequest("/token", Method.Post).AddParameter("grant_type", "refresh_token").AddParameter("refresh_token", refreshToken);
+
     class ClienteAsincrono : WebApiClientAsincrono
     {
         readonly string url;
@@ -98,10 +102,7 @@ public class WebApiTests
 
         public override async Task<bool> RefrescarTokens()
         {
-            var request = new RestRequest("/token", Method.Post);
-            request.AddParameter("grant_type", "refresh_token");
-            request.AddParameter("refresh_token", RefreshToken);
-            var token = await Ejecutar<TokenRespuesta>(request, url, false, true);
+            var token = await Ejecutar<TokenRespuesta>(SolicitudRefresco(RefreshToken), url, false, true);
             AccessToken = token?.access_token;
             return token != null;
         }
@@ -126,10 +127,7 @@ public class WebApiTests
 
         public override bool RefrescarTokens()
         {
-            var request = new RestRequest("/token", Method.Post);
-            request.AddParameter("grant_type", "refresh_token");
-            request.AddParameter("refresh_token", RefreshToken);
-            var token = Ejecutar<TokenRespuesta>(request, url, false, true);
+            var token = Ejecutar<TokenRespuesta>(SolicitudRefresco(RefreshToken), url, false, true);
             AccessToken = token?.access_token;
             return token != null;
         }
