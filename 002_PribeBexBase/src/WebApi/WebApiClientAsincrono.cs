@@ -241,7 +241,7 @@ namespace PribeBex.Base.WebApi
             // A null, empty or whitespace base URL falls back to ApiBaseUrl. The same rule applies
             // in every overload below.
             if (string.IsNullOrWhiteSpace(baseUrl)) baseUrl = ApiBaseUrl;
-            RestRequest r = PrepararRequest(resource, param, metodo);
+            RestRequest r = PrepararRequest(resource, param, metodo, incluirTokens: incluirToken);
             return await Ejecutar<T>(r, baseUrl, false, false, incluirToken);
 
         }

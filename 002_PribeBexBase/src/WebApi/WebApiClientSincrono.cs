@@ -186,7 +186,7 @@ namespace PribeBex.Base.WebApi
             var method = Method.Get;
             if (string.IsNullOrWhiteSpace(baseUrl)) baseUrl = ApiBaseUrl;
 
-            var restRequest = PrepararRequest(resource, param, method, false, true, true);
+            var restRequest = PrepararRequest(resource, param, method, false, true, incluirToken);
             return Ejecutar<T>(restRequest, baseUrl, false, false, incluirToken);
         }
 

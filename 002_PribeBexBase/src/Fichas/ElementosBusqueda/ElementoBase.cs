@@ -50,9 +50,9 @@ namespace PribeBex.Base.Fichas.ElementosBusqueda
         public override int GetHashCode() => ClavePrincipal is null ? base.GetHashCode() : ClavePrincipal.GetHashCode();
 
         /// <summary>
-        /// An element with a null key is never equal to anything, including itself.
+        /// An element with a null key is equal only to itself.
         /// </summary>
-        public override bool Equals(object? other) => ClavePrincipal is not null && other is ElementoBase<T> otro && otro.ClavePrincipal is not null && ClavePrincipal.Equals(otro.ClavePrincipal);
+        public override bool Equals(object? other) => ReferenceEquals(this, other) || ClavePrincipal is not null && other is ElementoBase<T> otro && otro.ClavePrincipal is not null && ClavePrincipal.Equals(otro.ClavePrincipal);
 
         public override string ToString() => $"{Descripcion} ({ClavePrincipal})";
         #endregion

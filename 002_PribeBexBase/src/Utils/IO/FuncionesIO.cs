@@ -62,11 +62,9 @@ namespace PribeBex.Base.Utils.IO
         // Compute the hash by passing the stream to the ComputeHash(Stream stream) function
         public string MD5_Hash(string RutaArchivo)
         {
-            MD5 md5Obj = default(MD5);
-            md5Obj = MD5.Create();
-            // The stream is closed only if hashing succeeds. An exception leaves it open until it
-            // is finalized.
-            Stream stm = new FileStream(RutaArchivo, FileMode.Open, FileAccess.Read);
+            using MD5 md5Obj = MD5.Create();
+            // The stream is closed whether or not hashing succeeds.
+            using Stream stm = new FileStream(RutaArchivo, FileMode.Open, FileAccess.Read);
             byte[] hashBytes = md5Obj.ComputeHash(stm);
             stm.Close();
 
@@ -163,17 +161,17 @@ namespace PribeBex.Base.Utils.IO
         // convert string to stream--- used for writing textfiles
         public static bool Archivo_EscribirString(string RutaArchivo, string ContenidoString, FileMode ModoApertura = FileMode.Create)
         {
-            // Any exception is logged and reported as false. The streams are not closed on that
-            // path.
+            // Any exception is logged and reported as false. The streams are closed on that path
+            // too.
             bool Exito = false;
 
             try
             {
-                FileStream Fichero = new FileStream(RutaArchivo, ModoApertura);
+                using FileStream Fichero = new FileStream(RutaArchivo, ModoApertura);
 
                 if (Fichero.CanWrite)
                 {
-                    StreamWriter SR = new StreamWriter(Fichero, Encoding.UTF8);
+                    using StreamWriter SR = new StreamWriter(Fichero, Encoding.UTF8);
                     SR.Write(ContenidoString);
                     SR.Close();
                     Fichero.Close();
@@ -201,10 +199,10 @@ namespace PribeBex.Base.Utils.IO
             {
                 try
                 {
-                    FileStream Fichero = new FileStream(RutaArchivo, FileMode.Open, FileAccess.Read);
+                    using FileStream Fichero = new FileStream(RutaArchivo, FileMode.Open, FileAccess.Read);
                     if (Fichero.CanRead)
                     {
-                        StreamReader SR = new StreamReader(Fichero);
+                        using StreamReader SR = new StreamReader(Fichero);
                         ContenidoString = SR.ReadToEnd();
                         SR.Close();
                         Fichero.Close();

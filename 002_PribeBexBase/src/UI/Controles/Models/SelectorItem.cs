@@ -24,7 +24,7 @@ namespace PribeBex.Base.UI.Controles.Models
         public override string ToString()
         {
             if (string.IsNullOrWhiteSpace(Nombre))
-                return Codigo.ToString();
+                return Codigo?.ToString() ?? string.Empty;
             else
                 return Nombre;
         }
