@@ -57,8 +57,9 @@ public class CorreccionesTests
     public void MD5_VerificaLosBytesRecibidos()
     {
         var bytes = Encoding.UTF8.GetBytes("abc");
-        var hash = new MD5().Encrypt(ref bytes).Insert(10, "SALT").Insert(3, "10");
+        var hash = new MD5().Encrypt("abcSALT").Insert(10, "SALT").Insert(3, "10");
         Assert.True(new MD5().Verify(ref bytes, hash));
+        Assert.True(new MD5().Verify("abc", hash));
     }
 
     [Fact]

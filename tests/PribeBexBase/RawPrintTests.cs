@@ -22,6 +22,10 @@ public class RawPrintTests
             "                  Cafe :  2.50",
             "                         -----",
             "             Pan dulce : 12.00"], ticket.TotalLineas());
+
+        var firma = new TextoPlano(30);
+        firma.Lineas.Add(new TextoPlanoLinea(null, "b") { Etiqueta = "Firma & sello" });
+        Assert.Equal(["<b>Firma &amp; sello</b>"], firma.TotalLineas(true));
     }
 
     [Fact]

@@ -1,6 +1,8 @@
 using System.Text;
+using System.Text.Json;
 using MimeKit;
 using PribeBex.Base.Email;
+using PribeBex.Base.Email.Objetos.GMail;
 using PribeBex.Base.Email.Proveedores;
 using PribeBex.Base.Email.Proveedores.WebApiClients;
 using PribeBex.Base.Media;
@@ -85,6 +87,10 @@ public class ServiciosTests
         Assert.NotEqual(tokenAnterior, gmail.Cliente.AccessToken);
         Assert.Equal(["INBOX"], Assert.Single(servidor.Mensajes.Values).LabelIds);
         Assert.Equal("buzon@ejemplo.example", (await gmail.Cliente.Perfil()).EmailAddress);
+
+        // A message as Gmail gives it: its 64-bit numbers as strings, the date in milliseconds.
+        var leido = JsonSerializer.Deserialize<UserMessage>("""{"id":"18c1","historyId":"98765","internalDate":"1765765000000"}""");
+        Assert.Equal(1765765000000L, leido.internalDate);
     }
 
     [Fact]

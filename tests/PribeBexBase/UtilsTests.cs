@@ -30,6 +30,7 @@ public class UtilsTests
     {
         Assert.Equal(1.2346m, 1.23456m.AsegurarMontoCurrency());
         Assert.Equal((1250, 2), 12.5m.ConvertirAEnteroYDecimalesCurrency());
+        Assert.Equal((2147483648L, 2), 21474836.48m.ConvertirAEnteroYDecimalesCurrency());
         Assert.Equal(2.5m, 2.345m.RedondearBancario(1) + 0.2m);
         Assert.True("1.234,56".TryParseDecimalComa(out var valor));
         Assert.Equal(1234.56m, valor);
@@ -40,6 +41,7 @@ public class UtilsTests
     public void MontoEnLetrasYTituloDeMoneda()
     {
         Assert.Equal("CIENTO VEINTITRES CON 45/100", 123.45m.Enletras());
+        Assert.Equal("MENOS CINCO CON 50/100", (-5.5m).Enletras());
         Assert.Equal("UNO CON 00/100 DOLAR (USD$ 1.00)", MonedaBase.GetMoneda("USD").TituloParaDocumentos(1));
     }
 
@@ -106,7 +108,14 @@ public class UtilsTests
         Assert.Null(InfoFiscal.ObtenerInfoFiscalPaisID("J-12345678-5", "ve"));
         Assert.True(InfoFiscal.ObtenerInfoFiscalPaisID("GODE561231GR8", "mx").EsRIF);
         Assert.False(InfoFiscal.ObtenerInfoFiscalPaisID("GODE561231GR9", "mx").EsRIF);
+        Assert.All(["P&G851107GS9", "MUÑO800101AB3", "GÓDE561231GR8"], rfc => Assert.True(InfoFiscal.ObtenerInfoFiscalPaisID(rfc, "mx")?.EsRIF));
         Assert.Null(InfoFiscal.ObtenerInfoFiscalPaisID("00113918206", "do"));
+        Assert.Null(InfoFiscal.ObtenerInfoFiscalPaisID("123456789", "ve"));
+        Assert.Empty(InfoFiscal.ObtenerInfoFiscalPaisID("00000", "co").ValorCodigoSalida);
+        var panama = InfoFiscal.ObtenerInfoFiscalPais("pa");
+        Assert.True(panama.ValorReconocidoOK("8-123-456"));
+        Assert.False(panama.ValorReconocidoOK("8-123"));
+        Assert.False(panama.EsCedula);
         var rif = InfoFiscal.ObtenerInfoFiscalDesdeID("J123456784");
         Assert.Equal("ve", rif.Pais.ToLowerInvariant());
         Assert.Equal("Persona jurídica, contribuyente.", rif.Denominacion);

@@ -99,6 +99,7 @@ public class WebApiTests
         public ClienteAsincrono(string url) : base("cliente", "secreto") { this.url = url; ApiBaseUrl = $"{url}/api"; }
         public Task<Item> Leer(string recurso) => Get<Item>(recurso);
         public Task<Item> Crear(Item item) => Post<Item, Item>("items", item);
+        public Task<byte[]> Descargar(string recurso) => DescargarGet(recurso, "application/json", null);
 
         public override async Task<bool> RefrescarTokens()
         {
@@ -152,6 +153,7 @@ public class WebApiTests
         var cliente = new ClienteAsincrono(url) { AccessToken = "t1", RefreshToken = "r1" };
 
         Assert.Equal("Item 3", (await cliente.Leer("items/3")).Nombre);
+        Assert.Contains("Item 3", Encoding.UTF8.GetString(await cliente.Descargar("items/3")));
         Assert.Equal("CAFÉ", (await cliente.Crear(new Item { Nombre = "café" })).Nombre);
         Assert.Equal(7, (await cliente.Leer("inestable")).Id);
 

@@ -83,9 +83,10 @@ namespace PribeBex.Base.Email
         /// <param name="asunto"></param>
         public CorreoMime(Proveedores.ProveedorEmailBase proveedorEmail, string nombreRemitente, string? asunto)
         {
-            // Blocks on the credential check. If it fails, no provider or sender is set, and
+            // Blocks on the credential check, run on the thread pool so that a UI thread's
+            // context can't deadlock it. If it fails, no provider or sender is set, and
             // EnviarEmailAsync later returns false.
-            if (proveedorEmail.CredencialesOk(false).Result)
+            if (Task.Run(() => proveedorEmail.CredencialesOk(false)).GetAwaiter().GetResult())
             {
                 _proveedorEmail = proveedorEmail;
                 this.asunto = asunto;

@@ -36,7 +36,7 @@ public static class MediaFactory
         request.AddParameter("format", formatoSalida);
         request.AddParameter("output", $"salida.{formatoSalida}");
         request.AddParameter("crop", recortar ? "true" : "false");
-        var client = new RestClient();
+        using var client = new RestClient();
         var response = await client.ExecuteAsync(request);
 
         // An empty body still counts as success when the call itself succeeds.

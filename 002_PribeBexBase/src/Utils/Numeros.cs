@@ -64,7 +64,7 @@ public static class Numeros
     /// <summary>
     /// reference: https://stackoverflow.com/questions/4480011/c-sharp-decimal-type-separate-integer-and-decimal-parts-no-rounding-double
     /// </summary>
-    public static (int entero, int decimales) ConvertirAEnteroYDecimalesCurrency(this decimal valor)
+    public static (long entero, int decimales) ConvertirAEnteroYDecimalesCurrency(this decimal valor)
     {
         valor = valor.AsegurarMontoCurrency();
         int[] decimalBits = decimal.GetBits(valor);
@@ -85,7 +85,7 @@ public static class Numeros
 
         decimal valorEscalado = valorAbsoluto * factor;
 
-        int valorEntero = int.Parse(valorEscalado.ToString("0", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+        long valorEntero = long.Parse(valorEscalado.ToString("0", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
 
         int maxDecimales = escala;
 
@@ -119,6 +119,9 @@ public static class Numeros
     /// </summary>
     public static string Enletras(this decimal num)
     {
+        // Un monto negativo se dice con "MENOS" delante de su valor absoluto
+        if (num < 0) return "MENOS " + Enletras(-num);
+
         // PARTE SIN LOS DECIMALES
         long numentero = Convert.ToInt64(Math.Truncate(num));
 

@@ -197,14 +197,15 @@ namespace PribeBex.Base.WebApi
         public string NombreParametroAccessToken => "access_token";
 
         /// <summary>
-        /// Clears credentials so the next call must reload or re-authorise. The disposed client
-        /// stays referenced in _client, so ApiBaseUrl must be reassigned before more requests.
+        /// Clears credentials so the next call must reload or re-authorise. The disposed client is
+        /// dropped, so the next Client access builds a new one.
         /// </summary>
         public virtual void Limpiar()
         {
             if (_client != null)
             {
                 _client.Dispose();
+                _client = null;
             }
 
             UserId = null;
@@ -587,8 +588,8 @@ namespace PribeBex.Base.WebApi
                 var restClient = GetRestClient(BaseUrl);
 
                 // Requests used to refresh a token carry no access token of their own. Each pass
-                // adds the header or parameter again, so one request object that retries collects
-                // one copy per attempt.
+                // replaces the header or parameter, so a retry after a refresh sends only the new
+                // token.
                 if (IncluirToken && ParaRefrescarToken == false)
                 {
                     EstablecerTokenEnRequest(r);
@@ -711,13 +712,13 @@ namespace PribeBex.Base.WebApi
             switch (UbicacionAutorizacion)
             {
                 case UbicacionAutorizacion.HeaderAuthorizationBearer:
-                    r.AddParameter(new HeaderParameter("Authorization", "Bearer " + AccessToken));
+                    r.AddOrUpdateParameter(new HeaderParameter("Authorization", "Bearer " + AccessToken));
                     break;
                 case UbicacionAutorizacion.HeaderAuthorizationTokenSimple:
-                    r.AddParameter(new HeaderParameter("Authorization", "Token token=" + AccessToken));
+                    r.AddOrUpdateParameter(new HeaderParameter("Authorization", "Token token=" + AccessToken));
                     break;
                 case UbicacionAutorizacion.QueryString:
-                    r.AddParameter(new QueryParameter(NombreParametroAccessToken, AccessToken));
+                    r.AddOrUpdateParameter(new QueryParameter(NombreParametroAccessToken, AccessToken));
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();

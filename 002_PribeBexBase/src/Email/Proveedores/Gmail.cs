@@ -68,7 +68,8 @@ namespace PribeBex.Base.Email.Proveedores
 
                 UserMessage item = await WebApiClient.InsertMensaje(body);
 
-                return item is not null;
+                // As in sending, a response carrying Gmail's error counts as not inserted.
+                return item is not null && !item.ObjetoErrorTieneError();
             }
             return AccionInsertarMensaje();
         }

@@ -66,7 +66,8 @@ public class SemaforoConcurrencia
             TieneValor = false;
             if (Valor != null)
             {
-                if (ValorActual.SequenceEqual(Valor))
+                // A null stored value differs from any value read.
+                if (ValorActual?.SequenceEqual(Valor) == true)
                     return true;
                 else
                 {
@@ -92,7 +93,8 @@ public class SemaforoConcurrencia
         if (TieneValor)
         {
             TieneValor = false;
-            if (!ValorActual.SequenceEqual(Valor))
+            // As in Validar, a null value read passes and a null stored value differs from others.
+            if (Valor != null && ValorActual?.SequenceEqual(Valor) != true)
             {
                 HuboError = true;
                 throw new Exception(Texto.SemaforoConcurrenciaMensajeError);
@@ -112,7 +114,7 @@ public class SemaforoConcurrencia
         if (TieneValor)
         {
             TieneValor = false;
-            if (!ValorActual.SequenceEqual(Valor))
+            if (Valor != null && ValorActual?.SequenceEqual(Valor) != true)
             {
                 HuboError = true;
                 throw new Exception(string.Format(Texto.SemaforoConcurrenciaMensajeErrorTitulo, Titulo));

@@ -46,10 +46,9 @@ public class Correlativo
 	public static string TituloCorrelativoReducido(TiposDocumentosCorrelativo Tipo, bool EsControl)
 	{
 
-		// Same rule as the full title. Note the control case returns the full control text, not
-		// CorTituloNControlRed.
+		// Same rule as the full title, with the short control text.
 		if (EsControl)
-			return Texto.CorTituloNControl;
+			return Texto.CorTituloNControlRed;
 
 		switch (Tipo)
 		{

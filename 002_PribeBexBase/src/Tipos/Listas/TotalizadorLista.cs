@@ -43,12 +43,14 @@ public class TotalizadorLista<TElementoLista> : ObservableObject
     }
 
     /// <summary>
-    /// The sum is taken over a copy of the list.
+    /// The sum is taken over a copy of the list; without a total function, as in CollectionChanged,
+    /// the total is left alone.
     /// </summary>
     public Task Refrescar(ICollection<TElementoLista> lista)
     {
         return Task.Run(() =>
         {
+            if (funcionCampoTotal == null) return;
             decimal nuevoTotal = 0;
             lista.ToList().ForEach(e => nuevoTotal += funcionCampoTotal(e));
             Total = nuevoTotal;

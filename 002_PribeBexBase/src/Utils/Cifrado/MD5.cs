@@ -30,7 +30,7 @@ namespace PribeBex.Base.Utils.Cifrado
             Hash = Hash.Remove(3, 2);
             string RecString = Hash.Substring(Rec, 4);
             Hash = Hash.Remove(Rec, 4);
-            EncStringBytes = MD5Hasher.ComputeHash(DecBytes);
+            EncStringBytes = MD5Hasher.ComputeHash([.. DecBytes, .. Encoder.GetBytes(RecString)]);
             string ComparacionString;
             ComparacionString = BitConverter.ToString(EncStringBytes);
             ComparacionString = ComparacionString.Replace("-", null);

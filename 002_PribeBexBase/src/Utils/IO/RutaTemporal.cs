@@ -35,11 +35,11 @@ namespace PribeBex.Base.Utils.IO
                     {
                         this.UltimoError = new Exception(mensajeErrorCreandoCarpeta, exh);
                         LogHandler.LogError(mensajeErrorCreandoCarpeta, exh);
+                        this._ruta = string.Empty;
                     }
                 }
 
-                // On failure the path may still hold the deleted file's name while no directory
-                // exists there.
+                // Empty on failure, so RutaOK reports false.
                 return this._ruta;
             }
         }

@@ -132,8 +132,9 @@ public abstract class EmulacionImpresionBase
             // InicializarBase runs, the list is null and the loop is skipped.
             funciones?.ForEach(f => { f.EncodingActual = encodingActual; });
 
-            // Stores the encoding's display name, not the name that was passed in.
-            codePage = encodingActual.EncodingName;
+            // Stores a name GetEncoding takes back, and the display name apart.
+            codePage = encodingActual.WebName;
+            CodePageNombre = encodingActual.EncodingName;
 
             LogHandler.LogInfo(
                 $"CodePage para impresión en tickera establecido en: {encodingActual.EncodingName} ({encodingActual.HeaderName})",
@@ -211,7 +212,7 @@ public abstract class EmulacionImpresionBase
         // The null-substitution variant adds no line feed, so the result can be saved as plain
         // text without control bytes.
         if (sustituirNulo)
-            return encodingActual.GetBytes(lineaResultante);
+            return encodingActual.GetBytes(lineaResultante ?? string.Empty);
         else
             return encodingActual
                 .GetBytes(string.Format("{0}{1}", lineaResultante, nuevaLinea.SecuenciaActivar));

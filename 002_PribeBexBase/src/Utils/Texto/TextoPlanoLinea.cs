@@ -282,7 +282,7 @@ public class TextoPlanoLinea
                 longitudEtiquetaTexto, true, AlineacionTexto == Tipos.AlineacionTexto.Derecha);
 
             if (string.IsNullOrWhiteSpace(Texto))
-                return etiqueta;
+                return EncerrarTag(etiqueta, modoHtml);
             else
             {
                 etiqueta = string.Format("{0}{1}", etiqueta, SEPARADOR_ETIQUETA);

@@ -17,6 +17,9 @@ namespace PribeBex.Base.WebApi.Autorizacion
     {
         internal HttpListener _httpListener;
 
+        // A consent abandoned in the browser sends no redirect, so the wait for it ends here.
+        private static readonly TimeSpan TiempoEsperaConsent = TimeSpan.FromMinutes(5);
+
         public bool ConfiarSiempreEnServidor { get; set; } = false;
 
 
@@ -38,19 +41,22 @@ namespace PribeBex.Base.WebApi.Autorizacion
             return resultado;
         }
 
-        static private Process? ExVerEnLaWeb(AutorizacionOAuth2 data)
+        static private bool ExVerEnLaWeb(AutorizacionOAuth2 data)
         {
             try
             {
                 // UseShellExecute is required to open a URL with the default browser instead of as
                 // an executable.
                 var startInfo = new ProcessStartInfo { FileName = data.UrlIniciarConsent, UseShellExecute = true };
-                return Process.Start(startInfo);
+                // A browser already running takes the URL without a new process, and Start then
+                // returns null; the page opens all the same. Nothing waits on the process.
+                Process.Start(startInfo)?.Dispose();
+                return true;
             }
             catch (Exception exc)
             {
                 LogHandler.LogError("Error al intentar abrir sitio Web", exc);
-                return null;
+                return false;
             }
         }
 
@@ -65,11 +71,17 @@ namespace PribeBex.Base.WebApi.Autorizacion
             // anyone is listening.
             _httpListener.Start();
 
-            if (ExVerEnLaWeb(data) != null)
+            if (ExVerEnLaWeb(data))
             {
-                // Waits with no timeout for the first request to reach the listener; that request
-                // is taken as the redirect.
-                HttpListenerContext context = await _httpListener.GetContextAsync();
+                // Waits up to TiempoEsperaConsent for the first request to reach the listener; that
+                // request is taken as the redirect.
+                var contexto = _httpListener.GetContextAsync();
+                if (await Task.WhenAny(contexto, Task.Delay(TiempoEsperaConsent)) != contexto)
+                {
+                    Limpiar();
+                    return false;
+                }
+                HttpListenerContext context = await contexto;
 
                 HttpListenerResponse response = context.Response;
 

@@ -1,5 +1,6 @@
 using PribeBex.Base.Res;
 using PribeBex.Base.WebApi.Objetos;
+using System.Text.Json.Serialization;
 
 namespace PribeBex.Base.Email.Objetos.GMail;
 
@@ -109,6 +110,8 @@ public class UserMessages: ObjetoBase
     public uint resultSizeEstimate { get; set; }
 }
 
+// Gmail sends its 64-bit numbers (historyId, internalDate) as JSON strings.
+[JsonNumberHandling(JsonNumberHandling.AllowReadingFromString)]
 public class UserMessage : ObjetoBase
 {
     public string id { get; set; }
@@ -119,9 +122,9 @@ public class UserMessage : ObjetoBase
 
     public ulong historyId { get; set; }
     /// <summary>
-    /// The value is deserialized into an int here.
+    /// Milliseconds since the Unix epoch, which needs a long.
     /// </summary>
-    public int internalDate { get; set; }
+    public long internalDate { get; set; }
 
     public PayLoad payload { get; set; }
     public int sizeEstimate { get; set; }

@@ -118,8 +118,12 @@ namespace PribeBex.Base.Email.Proveedores.WebApiClients
             if (item != null)
             {
                 AccessToken = item.access_token;
-                // The code exchange replaces the refresh token even if the response has none.
-                RefreshToken = item.refresh_token;
+                // Google leaves the refresh token out when the account already granted access, so
+                // the stored one is kept in that case, as in RefrescarTokens.
+                if (!string.IsNullOrWhiteSpace(item.refresh_token))
+                {
+                    RefreshToken = item.refresh_token;
+                }
 
                 // The profile scope is requested only in insert mode, so only then is UserId
                 // replaced with the real address.
@@ -203,13 +207,13 @@ namespace PribeBex.Base.Email.Proveedores.WebApiClients
             request.AddQueryParameter("uploadType", "media", true);
             request.AddParameter("message/rfc822", body, ParameterType.RequestBody, true);
 
-            // Throws NullReferenceException if the labels call returns null.
             Labels itemLabel = await Etiquetas(UsuarioMe);
 
-            // The inbox label is added only when the account reports it.
-            if (itemLabel.labels is not null && itemLabel.labels.Where(x => x.id == LABEL_INBOX).Any())
+            // The inbox label is added only when the account reports it; a failed labels call
+            // leaves it out. The body is the message, so the label goes in the query string.
+            if (itemLabel?.labels is not null && itemLabel.labels.Where(x => x.id == LABEL_INBOX).Any())
             {
-                request.AddParameter("labelIds", LABEL_INBOX, ParameterType.RequestBody, true);
+                request.AddQueryParameter("labelIds", LABEL_INBOX, true);
             }
 
             UserMessage item = await Ejecutar<UserMessage>(request, UrlGmailUpload, true, false, true);

@@ -42,9 +42,8 @@ public class InfoFiscalCO : InfoFiscal
                 // The hyphen before the check digit appears only when one was given.
                 string temp = string.IsNullOrWhiteSpace(mVerificacion) ? Cuerpo : $"{Cuerpo}-{mVerificacion}";
 
-                // Leading zeros are dropped from the output; an all-zero value would leave temp
-                // empty and First() would throw.
-                while (temp.First() == '0')
+                // Leading zeros are dropped from the output; an all-zero value leaves it empty.
+                while (temp.FirstOrDefault() == '0')
                 {
                     temp = temp.Remove(0, 1);
                 }

@@ -39,8 +39,8 @@ public class InfoFiscalMX : InfoFiscal
 
     public override void ReconocerRIF(string Valor)
     {
-        // Accents are folded before cleaning, because the cleaner keeps only ASCII A-Z and 0-9 and
-        // would otherwise flag an accented letter as an error.
+        // Accents, in either case, are folded before cleaning, because the cleaner keeps only A-Z,
+        // 0-9, '&' and 'Ñ' and would otherwise flag an accented letter as an error.
         Valor = RFCFiltraAcentos(Valor);
         LimpiarCampos();
         LimpiarRif(ref Valor);
@@ -96,9 +96,9 @@ public class InfoFiscalMX : InfoFiscal
             string c = T.Mid(i, 1);
             int dat = c.Asc();
 
-            // Only ASCII digits and upper-case letters are kept; hyphens are dropped silently and
-            // anything else sets the cleaning-error flag without stopping the loop.
-            if ((48 <= dat && dat <= 57) || (65 <= dat && dat <= 90))
+            // Only ASCII digits, upper-case letters, '&' and 'Ñ' are kept; hyphens are dropped
+            // silently and anything else sets the cleaning-error flag without stopping the loop.
+            if ((48 <= dat && dat <= 57) || (65 <= dat && dat <= 90) || dat == '&' || dat == 'Ñ')
             {
                 limpio += c;
             }
@@ -117,7 +117,8 @@ public class InfoFiscalMX : InfoFiscal
         for (j = 1; j <= len; j++)
         {
             I = Palabra.Mid(j, 1).ToLowerInvariant().Asc();
-            if (I < 97 || I > 122)
+            // A company name may also give '&' or 'ñ'.
+            if ((I < 97 || I > 122) && I != '&' && I != 'ñ')
             {
                 return false;
             }
@@ -191,6 +192,7 @@ public class InfoFiscalMX : InfoFiscal
 
     private string RFCFiltraAcentos(string strTexto)
     {
+        strTexto = strTexto?.ToLowerInvariant();
         strTexto = Texto.Extensiones.Replace(strTexto, "á", "a");
         strTexto = Texto.Extensiones.Replace(strTexto, "é", "e");
         strTexto = Texto.Extensiones.Replace(strTexto, "í", "i");
@@ -228,10 +230,9 @@ public class InfoFiscalMX : InfoFiscal
         for (j = 1; j <= len; j++)
         {
             caracter = strRFC.Mid(j, 1);
-            // The padding space maps to '*', the last character of the alphabet string, giving it
-            // the value 37.
+            // The padding space maps to '*', giving it the value 37; 'Ñ' follows with 38.
             caracter = (caracter ?? "") == " " ? "*" : caracter;
-            iTermino = "0123456789ABCDEFGHIJKLMN&OPQRSTUVWXYZ*".InStr(caracter) - 1;
+            iTermino = "0123456789ABCDEFGHIJKLMN&OPQRSTUVWXYZ*Ñ".InStr(caracter) - 1;
             // Weights fall from 13 at the first character to 2 at the twelfth; e.g. value 10 in
             // position 1 adds 130.
             suma += iTermino * (14 - j);

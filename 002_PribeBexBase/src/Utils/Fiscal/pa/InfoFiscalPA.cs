@@ -24,10 +24,12 @@ public class InfoFiscalPA : InfoFiscal
     public override string Pais => Paises.Panama;
 
     /// <summary>
-    /// Fields are not reset first. After an invalid ID, flags from the previous valid call remain.
+    /// The flags are reset first, so an invalid ID keeps nothing from a previous valid call.
     /// </summary>
     public override void ReconocerRIF(string Valor)
     {
+        TipoPersona = TipoPersona.Natural;
+        EsCedula = EsRIF = false;
         _ruc = new EstructuraRUC(Valor);
 
         if (_ruc.Valido)

@@ -223,8 +223,10 @@ public class InfoFiscalVE : InfoFiscal
 
     private void FormatearCuerpo()
     {
+        // Only leading zeros give way to the width; a longer body keeps its digits and is no
+        // cédula.
         if (!string.IsNullOrWhiteSpace(Cuerpo))
-            Cuerpo = (new string('0', 8) + Cuerpo).Right(8);
+            Cuerpo = Cuerpo.TrimStart('0').PadLeft(8, '0');
     }
 
     /// <summary>
