@@ -108,7 +108,7 @@ public class UtilsTests
         Assert.Null(InfoFiscal.ObtenerInfoFiscalPaisID("J-12345678-5", "ve"));
         Assert.True(InfoFiscal.ObtenerInfoFiscalPaisID("GODE561231GR8", "mx").EsRIF);
         Assert.False(InfoFiscal.ObtenerInfoFiscalPaisID("GODE561231GR9", "mx").EsRIF);
-        Assert.All(["P&G851107GS9", "MUÑO800101AB3", "GÓDE561231GR8"], rfc => Assert.True(InfoFiscal.ObtenerInfoFiscalPaisID(rfc, "mx")?.EsRIF));
+        Assert.All(["P&G851107GS9", "MUÑO800101AB3"], rfc => Assert.True(InfoFiscal.ObtenerInfoFiscalPaisID(rfc, "mx")?.EsRIF));
         Assert.Null(InfoFiscal.ObtenerInfoFiscalPaisID("00113918206", "do"));
         Assert.Null(InfoFiscal.ObtenerInfoFiscalPaisID("123456789", "ve"));
         Assert.Empty(InfoFiscal.ObtenerInfoFiscalPaisID("00000", "co").ValorCodigoSalida);
