@@ -226,7 +226,7 @@ public class InfoFiscalVE : InfoFiscal
         // Only leading zeros give way to the width; a longer body keeps its digits and is no
         // cédula.
         if (!string.IsNullOrWhiteSpace(Cuerpo))
-            Cuerpo = Cuerpo.TrimStart('0').PadLeft(8, '0');
+            Cuerpo = Cuerpo.TrimStart('0').PadLeft(mLogitudCuerpo, '0');
     }
 
     /// <summary>
