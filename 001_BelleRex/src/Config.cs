@@ -136,7 +136,7 @@ namespace BelleRex
                     AllowedGrantTypes = GrantTypes.Code,
                     AccessTokenLifetime = 3600,
                     ClientSecrets = {
-                        new Secret((secret).Sha256())
+                        new Secret(secret.Sha256())
                     },
                     EnableLocalLogin    = enableLocalLogin,
                     RequirePkce = false,
@@ -222,15 +222,15 @@ namespace BelleRex
             s.Configure<Credenciales>(credSec);            
             // When the setting is missing, the Remote client's addresses fall back to this
             // default. Without the fallback, a null value would end up in its redirect URIs.
-            var urlantareremote = c.GetValue<string>("UrlSyretroRemote") ?? "https://app.remote.example";
+            var urlSyretroRemote = c.GetValue<string>("UrlSyretroRemote") ?? "https://app.remote.example";
             // This value becomes the Pocket client's secret, so a missing setting means the
             // fallback string is the one clients must present.
-            var codigoserver= c.GetValue<string>("CodigoServer")?? "CODIGO_SERVER_PLACEHOLDER";   
+            var codigoServer= c.GetValue<string>("CodigoServer")?? "CODIGO_SERVER_PLACEHOLDER";   
             // The flag is inverted: SoloLoginExterno=true turns off local (username/password)
             // login for every client. A missing key reads as false, so local login stays enabled.
-            var esloginmediantecertificado = !c.GetValue<bool>("SoloLoginExterno");
+            var habilitarLoginLocal = !c.GetValue<bool>("SoloLoginExterno");
 
-            s.AddSingleton(new AmbienteHosting(env.IsDevelopment(), urlantareremote));
+            s.AddSingleton(new AmbienteHosting(env.IsDevelopment(), urlSyretroRemote));
             s.AddScoped<SecurityHeadersAttribute>();
             
             s.Configure<IISOptions>(iis =>
@@ -293,7 +293,7 @@ namespace BelleRex
             }).AddInMemoryIdentityResources(ConfigBelleRex.Ids)
               .AddInMemoryApiResources(ConfigBelleRex.Apis)
               .AddInMemoryApiScopes(ConfigBelleRex.ApiScopes)
-              .AddInMemoryClients(ConfigBelleRex.Clients(urlantareremote, codigoserver, esloginmediantecertificado))
+              .AddInMemoryClients(ConfigBelleRex.Clients(urlSyretroRemote, codigoServer, habilitarLoginLocal))
               .AddAspNetIdentity<ApplicationUser>()
               .AddProfileService<RoleClaimsProfileService>()
               // this adds the operational data from DB (codes, tokens, consents)
@@ -358,7 +358,7 @@ namespace BelleRex
             else
             {
                 var certPath = Path.Combine(env.ContentRootPath, SeedCert.ArchivoPemCert(env));
-                var keyPath  = Path.Combine(env.ContentRootPath, SeedCert.ArchivoPemEcc(env));
+                var keyPath  = Path.Combine(env.ContentRootPath, SeedCert.ArchivoPemKey(env));
 
                 // The files are generated only when either one is missing, so an existing pair is
                 // reused across restarts and tokens already issued still validate.
@@ -373,8 +373,7 @@ namespace BelleRex
                 var cert = System.Security.Cryptography.X509Certificates.X509Certificate2.CreateFromPem(
                     certPem.AsSpan(), keyPem.AsSpan());
 
-                // RS256 needs an RSA key, so the PEM key file must hold one whatever its file name
-                // suggests. Otherwise signing fails.
+                // RS256 needs an RSA key, so the PEM key file must hold one. Otherwise signing fails.
                 identityServerBuilder.AddSigningCredential(cert,
                     "RS256");
             }

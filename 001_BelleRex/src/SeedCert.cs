@@ -27,7 +27,7 @@ public static class SeedCert
     /// With EnvironmentName "Staging" this gives "zRsaKey.Staging.pem"; in production it gives
     /// "zRsaKey.pem".
     /// </summary>
-    public static string ArchivoPemEcc(IWebHostEnvironment environment)
+    public static string ArchivoPemKey(IWebHostEnvironment environment)
     {
         return "zRsaKey" + NombreAmbiente(environment) + ".pem";
     }
@@ -62,11 +62,11 @@ public static class SeedCert
         // null without a provider. Either case only logs an error, and no files are written.
         if (export is not null && rsaCertificate is not null)
         {
-            // The private key and the certificate go to separate files, named by ArchivoPemEcc and
+            // The private key and the certificate go to separate files, named by ArchivoPemKey and
             // ArchivoPemCert.
             // Written in the content root, where the host reads them.
-            var pemEcc = export.PemExportRsaPrivateKey(rsaCertificate);
-            File.WriteAllText(Path.Combine(environment?.ContentRootPath ?? "", ArchivoPemEcc(environment)), pemEcc);
+            var pemKey = export.PemExportRsaPrivateKey(rsaCertificate);
+            File.WriteAllText(Path.Combine(environment?.ContentRootPath ?? "", ArchivoPemKey(environment)), pemKey);
 
             var pemCert = export.PemExportPublicKeyCertificate(rsaCertificate);
             File.WriteAllText(Path.Combine(environment?.ContentRootPath ?? "", ArchivoPemCert(environment)), pemCert);
@@ -105,8 +105,6 @@ public static class SeedCert
             DnsName = [dnsName]
         };
 
-        var subjectAlternativeName2 = subjectAlternativeName;
-
         // The key is limited to signatures, while the extended usages allow both client and server
         // authentication.
         var x509KeyUsageFlags = X509KeyUsageFlags.DigitalSignature;
@@ -124,7 +122,7 @@ public static class SeedCert
                 ValidFrom = DateTimeOffset.UtcNow,
                 ValidTo = DateTimeOffset.UtcNow.AddYears(validityPeriodInYears)
             },
-            subjectAlternativeName2,
+            subjectAlternativeName,
             extendedKeyUsages,
             x509KeyUsageFlags,
             new RsaConfiguration
@@ -158,8 +156,6 @@ public static class SeedCert
         {
             DnsName = [dnsName]
         };
-        var subjectAlternativeName2 = subjectAlternativeName;
-
         var x509KeyUsageFlags = X509KeyUsageFlags.DigitalSignature;
         var extendedKeyUsages = new OidCollection()
         {
@@ -169,7 +165,7 @@ public static class SeedCert
         // Uses the library's default ECDsa settings, since no curve is set here.
         var eccConfig = new ECDsaConfiguration();
 
-        var rsaCertificate = createCertificates.NewECDsaSelfSignedCertificate(
+        var ecdsaCertificate = createCertificates.NewECDsaSelfSignedCertificate(
             new DistinguishedName { CommonName = dnsName },
             basicConstraints,
             new ValidityPeriod
@@ -177,11 +173,11 @@ public static class SeedCert
                 ValidFrom = DateTimeOffset.UtcNow,
                 ValidTo = DateTimeOffset.UtcNow.AddYears(validityPeriodInYears)
             },
-            subjectAlternativeName2,
+            subjectAlternativeName,
             extendedKeyUsages,
             x509KeyUsageFlags,
             eccConfig);
 
-        return rsaCertificate;
+        return ecdsaCertificate;
     }
 }

@@ -116,8 +116,7 @@ public class SeedData
             // Asegurar que el usuario seed también tenga el rol 'admin' (compatibilidad APIs que priorizan el rol)
             try
             {
-                string? seedUserName = UsuarioDefSyretroNet;
-                var adminUser = await userMgr.FindByNameAsync(seedUserName);
+                var adminUser = await userMgr.FindByNameAsync(UsuarioDefSyretroNet);
                 // The role is added only when it is missing, so running the seed again adds no
                 // duplicate membership. A missing user is skipped silently here and reported by
                 // the check below.
@@ -129,11 +128,11 @@ public class SeedData
                         var addRes = await userMgr.AddToRoleAsync(adminUser, "admin");
                         if (addRes.Succeeded)
                         {
-                            Log.Information("Asignado rol '{Role}' al usuario '{User}' durante el seed.", "admin", seedUserName);
+                            Log.Information("Asignado rol '{Role}' al usuario '{User}' durante el seed.", "admin", UsuarioDefSyretroNet);
                         }
                         else
                         {
-                            Log.Warning("No se pudo asignar el rol '{Role}' al usuario '{User}' durante el seed. Errores: {Errors}", "admin", seedUserName, string.Join(';', addRes.Errors.Select(e => e.Description)));
+                            Log.Warning("No se pudo asignar el rol '{Role}' al usuario '{User}' durante el seed. Errores: {Errors}", "admin", UsuarioDefSyretroNet, string.Join(';', addRes.Errors.Select(e => e.Description)));
                         }
                     }
                 }

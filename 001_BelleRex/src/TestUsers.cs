@@ -7,8 +7,8 @@ using System.Text.Json;
 namespace BelleRex
 {
     /// <summary>
-    /// These are fixed in-memory users with plain passwords that match their usernames. Nothing in
-    /// the setup shown registers them with IdentityServer.
+    /// These are fixed in-memory users with plain passwords that match their usernames. Nothing
+    /// registers them with IdentityServer.
     /// </summary>
     public static class TestUsers
     {

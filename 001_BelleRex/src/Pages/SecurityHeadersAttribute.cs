@@ -75,10 +75,9 @@ public sealed class SecurityHeadersAttribute : ActionFilterAttribute
                 context.HttpContext.Response.Headers.Append("X-Content-Security-Policy", csp);
             }
 
-            var referrer_policy = "no-referrer";
             if (!context.HttpContext.Response.Headers.ContainsKey("Referrer-Policy"))
             {
-                context.HttpContext.Response.Headers.Append("Referrer-Policy", referrer_policy);
+                context.HttpContext.Response.Headers.Append("Referrer-Policy", "no-referrer");
             }
         }
     }

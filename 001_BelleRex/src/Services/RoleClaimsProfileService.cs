@@ -62,7 +62,7 @@ public class RoleClaimsProfileService : IProfileService
             // best-effort
         }
 
-        // Mantener comportamiento resembler para peticiones explícitas de claim types
+        // Mantener el comportamiento previo para peticiones explícitas de claim types
         var requestedClaimTypes = context.RequestedClaimTypes?.ToList();
         // Every requested claim type present on the subject is copied. This runs even when the
         // role lookup failed.

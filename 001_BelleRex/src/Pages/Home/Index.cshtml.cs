@@ -21,9 +21,9 @@ namespace BelleRex.Pages.Home
             get
             {
                 // Drops build metadata after '+', e.g. "1.2.3+build" becomes "1.2.3".
-                var debugVersion = typeof(IdentityServerMiddleware).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion.Split('+').First();
+                var informationalVersion = typeof(IdentityServerMiddleware).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion.Split('+').First();
                 // Used when the assembly has no informational version attribute.
-                return debugVersion ?? "unavailable";
+                return informationalVersion ?? "unavailable";
             }
         }
 
