@@ -35,7 +35,7 @@ namespace PribeBex.Prime.Models
             set
             {
                 _esCripto = value;
-                _stepPred = Step();
+                _stepMonto = Step();
             }
         }
 
@@ -71,12 +71,12 @@ namespace PribeBex.Prime.Models
             return decimal.Parse("0." + ceros + "1", CultureInfo.InvariantCulture);
         }
 
-        private decimal? _stepPred;
+        private decimal? _stepMonto;
 
         /// <summary>
         /// Respecto al monto ingresado por el usuario, este cambio se debe mostarr cuando el usuario sube el monto.
         /// </summary>
-        public decimal? StepMonto => _stepPred;
+        public decimal? StepMonto => _stepMonto;
 
         /// <summary>
         /// Formatea el monto en la moneda que lo contiene, mostrando la cantidad con diviosores y decimales como corresponda.

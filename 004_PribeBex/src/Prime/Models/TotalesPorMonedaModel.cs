@@ -17,7 +17,6 @@ public class TotalesPorMonedaModel
 	public static List<ConceptoMontoModel> ConceptosPorMoneda(TotalesPorMonedaModel model) =>
 	[.. model.Conceptos
 				.GroupBy(c => new { Moneda = c.CodigoMoneda })
-				.ToList()
 				.Select(s => new ConceptoMontoModel()
 					{
 					  CodigoMoneda = s.Key.Moneda,
