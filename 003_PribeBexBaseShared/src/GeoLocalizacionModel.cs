@@ -22,8 +22,7 @@ namespace PribeBex.Base.Shared
         {
             string strLatitud = Latitud.ToString(System.Globalization.CultureInfo.InvariantCulture);
             string strLongitud = Longitud.ToString(System.Globalization.CultureInfo.InvariantCulture);
-            string url = $"https://www.google.com/maps/search/?api=1&query={strLatitud},{strLongitud}";
-            return url;
+            return $"https://www.google.com/maps/search/?api=1&query={strLatitud},{strLongitud}";
         }
     }
 }

@@ -43,12 +43,10 @@ namespace PribeBex.Base.Shared
         /// </summary>
         public bool PaginaEsActiva(int numeroPagina)
         {
-            var offset = this.Offset;
-
             var offsetMinInclusive = (numeroPagina - 1) * this.ElementosPagina;
             var offsetMaxExclusive = offsetMinInclusive + this.ElementosPagina;
 
-            return offset >= offsetMinInclusive && offset < offsetMaxExclusive;
+            return Offset >= offsetMinInclusive && Offset < offsetMaxExclusive;
         }
 
         /// <summary>
@@ -115,11 +113,10 @@ namespace PribeBex.Base.Shared
         {
             get
             {
-                var resultados = Resultados;
-                if (resultados == null)
+                if (Resultados == null)
                     return false;
                 else
-                    return resultados.Any();
+                    return Resultados.Any();
             }
         }
 
