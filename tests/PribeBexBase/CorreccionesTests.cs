@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Tests.PribeBexBase;
 
-// Each group failed before its fix (issue "mend the slips that give wrong results").
+// Each group checks a rule whose wrong result was mended.
 public class CorreccionesTests
 {
     [Fact]
