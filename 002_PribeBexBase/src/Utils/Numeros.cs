@@ -40,8 +40,7 @@ public static class Numeros
             valor = valor.Value.RedondearBancario(MAXIMODECIMALESVBCURRENCY);
         }
 
-        decimal? decimalNuevo = valor;
-        return decimalNuevo;
+        return valor;
     }
 
     /// <summary>
@@ -57,8 +56,7 @@ public static class Numeros
             valor = valor.RedondearBancario(MAXIMODECIMALESVBCURRENCY);
         }
 
-        decimal decimalNuevo = valor;
-        return decimalNuevo;
+        return valor;
     }
 
     /// <summary>

@@ -22,8 +22,7 @@ namespace PribeBex.Base.WebApi
         /// </summary>
         public Uri RutaRecurso(string recurso)
         {
-            var u = new Uri(ApiBaseUrl + "/" + recurso);
-            return u;
+            return new Uri(ApiBaseUrl + "/" + recurso);
         }
 
         public string RutaRecursoString(string recurso)

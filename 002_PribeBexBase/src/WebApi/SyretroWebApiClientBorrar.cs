@@ -728,8 +728,7 @@ namespace PribeBex.Base.WebApi
         protected static string ValorQueryStringOauthPrompt(bool forzarPrompt)
         {
             // Escaped so the space survives as %20 inside the prompt query value.
-            var valueQueryString = Uri.EscapeDataString(forzarPrompt ? "select_account consent" : "consent");
-            return valueQueryString;
+            return Uri.EscapeDataString(forzarPrompt ? "select_account consent" : "consent");
         }
 
         protected Autorizacion.Token TokenResultante()
@@ -746,8 +745,7 @@ namespace PribeBex.Base.WebApi
 
         public Uri RutaRecurso(string recurso)
         {
-            var u = new Uri(ApiBaseUrl + "/" + recurso);
-            return u;
+            return new Uri(ApiBaseUrl + "/" + recurso);
         }
 
         public string RutaRecursoString(string recurso)

@@ -48,7 +48,7 @@ public class InfoFiscalCO : InfoFiscal
                     temp = temp.Remove(0, 1);
                 }
 
-                return temp; ;
+                return temp;
             }
             return string.Empty;
         }

@@ -20,7 +20,7 @@ public class InfoFiscalEC : InfoFiscal
 
     private static int NUMERO_PROVINCIAS => 24;
 
-    private static int mintitudCuerpo => 9;
+    private static int mLongitudCuerpo => 9;
     private string _verificacion;
 
     public override string ValorSalida
@@ -148,7 +148,7 @@ public class InfoFiscalEC : InfoFiscal
 
         int numPesos = 8;
         suma = 0;
-        pesos = new int[mintitudCuerpo];
+        pesos = new int[mLongitudCuerpo];
         pesos[0] = 2;
         pesos[1] = 1;
         pesos[2] = 2;
@@ -186,7 +186,7 @@ public class InfoFiscalEC : InfoFiscal
         if (ok)
         {
             Verificador = proceso.ToString() ?? "";
-            Cuerpo = Entrada.Left(mintitudCuerpo);
+            Cuerpo = Entrada.Left(mLongitudCuerpo);
         }
         return ok;
     }
@@ -194,7 +194,7 @@ public class InfoFiscalEC : InfoFiscal
     private bool VerificarCedula(string Entrada, ref string Cuerpo, ref string Verificador)
     {
         // A cedula is 10 digits: province 01-24, third digit 0-6, then the modulo-10 check.
-        if (Entrada.IsNumeric() & Entrada.Len() == mintitudCuerpo + 1)
+        if (Entrada.IsNumeric() & Entrada.Len() == mLongitudCuerpo + 1)
         {
             int prov = Convert.ToInt32(Entrada.Left(2));
             int tercero = Convert.ToInt32(Entrada.Mid(3, 1));
@@ -214,7 +214,7 @@ public class InfoFiscalEC : InfoFiscal
 
     public bool VerificarRUCPersonaNatural(string Entrada, ref string Cuerpo, ref string Verificador)
     {
-        if (Entrada.IsNumeric() & Entrada.Len() == mintitudCuerpo + 4)
+        if (Entrada.IsNumeric() & Entrada.Len() == mLongitudCuerpo + 4)
         {
             int prov = Convert.ToInt32(Entrada.Left(2));
             int tercero = Convert.ToInt32(Entrada.Mid(3, 1));
@@ -294,7 +294,7 @@ public class InfoFiscalEC : InfoFiscal
 
     public bool VerificarRUCSociedadPrivada(string Entrada, ref string Cuerpo, ref string Verificador)
     {
-        if (Entrada.IsNumeric() & Entrada.Len() == mintitudCuerpo + 4)
+        if (Entrada.IsNumeric() & Entrada.Len() == mLongitudCuerpo + 4)
         {
             int prov = Convert.ToInt32(Entrada.Left(2));
             int tercero = Convert.ToInt32(Entrada.Mid(3, 1));
@@ -308,7 +308,7 @@ public class InfoFiscalEC : InfoFiscal
 
     public bool VerificarRUCSociedadPublica(string Entrada, ref string Cuerpo, ref string Verificador)
     {
-        if (Entrada.IsNumeric() & Entrada.Len() == mintitudCuerpo + 4)
+        if (Entrada.IsNumeric() & Entrada.Len() == mLongitudCuerpo + 4)
         {
             int prov = Convert.ToInt32(Entrada.Left(2));
             int tercero = Convert.ToInt32(Entrada.Mid(3, 1));

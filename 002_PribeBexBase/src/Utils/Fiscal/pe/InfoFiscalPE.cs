@@ -147,9 +147,9 @@ public class InfoFiscalPE : InfoFiscal
 
     private bool VerificarCedula(string Entrada, ref string Cuerpo, ref string Verificador)
     {
-        var numArray1 = new int[8];
-        var numArray2 = new int[8];
-        var numArray3 = new int[12];
+        var digitos = new int[8];
+        var pesos = new int[8];
+        var tablaVerificador = new int[12];
         Entrada = Extensiones.Trim(Entrada);
         if (!(Entrada.Len() == 8 | Entrada.Len() == 9 | Entrada.Len() == 10))
         {
@@ -178,21 +178,21 @@ public class InfoFiscalPE : InfoFiscal
             return false;
         }
 
-        numArray2[0] = 3;
-        numArray2[1] = 2;
-        numArray2[2] = 7;
-        numArray2[3] = 6;
-        numArray2[4] = 5;
-        numArray2[5] = 4;
-        numArray2[6] = 3;
-        numArray2[7] = 2;
+        pesos[0] = 3;
+        pesos[1] = 2;
+        pesos[2] = 7;
+        pesos[3] = 6;
+        pesos[4] = 5;
+        pesos[5] = 4;
+        pesos[6] = 3;
+        pesos[7] = 2;
         for (var index = 0; index <= 7; ++index)
         {
             var numString = Entrada.Mid(index + 1, 1);
 
             if (numString.IsNumeric())
             {
-                numArray1[index] = Convert.ToInt32(numString);
+                digitos[index] = Convert.ToInt32(numString);
             }
             else
             {
@@ -200,37 +200,37 @@ public class InfoFiscalPE : InfoFiscal
             }
         }
 
-        var num1 = 0;
+        var suma = 0;
         for (var index = 0; index <= 7; ++index)
         {
-            num1 += numArray1[index] * numArray2[index];
+            suma += digitos[index] * pesos[index];
         }
 
-        // num2 ranges from 1 to 11, so numArray3 needs 12 slots. Index 0 is never reached.
-        var num2 = 11 - num1 % 11;
+        // indiceVerificador ranges from 1 to 11, so tablaVerificador needs 12 slots. Index 0 is never reached.
+        var indiceVerificador = 11 - suma % 11;
 
-        numArray3[0] = 6;
-        numArray3[1] = 7;
-        numArray3[2] = 8;
-        numArray3[3] = 9;
-        numArray3[4] = 0;
-        numArray3[5] = 1;
-        numArray3[6] = 1;
-        numArray3[7] = 2;
-        numArray3[8] = 3;
-        numArray3[9] = 4;
-        numArray3[10] = 5;
-        numArray3[11] = 6;
+        tablaVerificador[0] = 6;
+        tablaVerificador[1] = 7;
+        tablaVerificador[2] = 8;
+        tablaVerificador[3] = 9;
+        tablaVerificador[4] = 0;
+        tablaVerificador[5] = 1;
+        tablaVerificador[6] = 1;
+        tablaVerificador[7] = 2;
+        tablaVerificador[8] = 3;
+        tablaVerificador[9] = 4;
+        tablaVerificador[10] = 5;
+        tablaVerificador[11] = 6;
         // Example: 12345678 sums to 1*3+2*2+3*7+4*6+5*5+6*4+7*3+8*2 = 138. 138 % 11 = 6, 11-6 = 5,
         // and table entry 5 gives 1.
-        Verificador = numArray3[num2].ToString();
+        Verificador = tablaVerificador[indiceVerificador].ToString();
         Cuerpo = Entrada.Left(8);
         return true;
     }
 
     private bool VerificarRIF(string Entrada)
     {
-        var numArray = new int[10];
+        var digitos = new int[10];
         if (Entrada.Len() != 11)
         {
             return false;
@@ -250,24 +250,24 @@ public class InfoFiscalPE : InfoFiscal
 
         var numString = Entrada.Right(1);
 
-        var num1 = 0;
+        var verificadorEntrada = 0;
         if (numString.IsNumeric())
         {
-            num1 = Convert.ToInt32(numString);
+            verificadorEntrada = Convert.ToInt32(numString);
         }
         else
         {
             return false;
         }
 
-        System.Collections.Generic.List<int> list = [5, 4, 3, 2, 7, 6, 5, 4, 3, 2];
+        System.Collections.Generic.List<int> pesos = [5, 4, 3, 2, 7, 6, 5, 4, 3, 2];
         for (var index = 0; index <= 9; ++index)
         {
             numString = Entrada.Mid(index + 1, 1);
 
             if (numString.IsNumeric())
             {
-                numArray[index] = Convert.ToInt32(numString);
+                digitos[index] = Convert.ToInt32(numString);
             }
             else
             {
@@ -275,26 +275,26 @@ public class InfoFiscalPE : InfoFiscal
             }
         }
 
-        var num2 = 0;
+        var suma = 0;
         for (var index = 0; index <= 9; ++index)
         {
-            num2 += numArray[index] * list[index];
+            suma += digitos[index] * pesos[index];
         }
 
-        // num4 falls in 1 to 11; only 10 and 11 are remapped below.
-        var num3 = num2 / 11;
-        var num4 = 11 - (num2 - num3 * 11);
-        if (num4 == 10)
+        // verificadorComputado falls in 1 to 11; only 10 and 11 are remapped below.
+        var cociente = suma / 11;
+        var verificadorComputado = 11 - (suma - cociente * 11);
+        if (verificadorComputado == 10)
         {
-            num4 = 0;
+            verificadorComputado = 0;
         }
 
-        if (num4 == 11)
+        if (verificadorComputado == 11)
         {
-            num4 = 1;
+            verificadorComputado = 1;
         }
 
-        if (num1 == num4)
+        if (verificadorEntrada == verificadorComputado)
         {
             return true;
         }

@@ -10,7 +10,7 @@ public class InfoFiscalVE : InfoFiscal
     /// <summary>
     /// Every body is left-padded with zeros to this width.
     /// </summary>
-    private const int mLogitudCuerpo = 8;
+    private const int mLongitudCuerpo = 8;
     private string _prefijo;
     private int _prefijoValor;
     private string _verificacion;
@@ -226,7 +226,7 @@ public class InfoFiscalVE : InfoFiscal
         // Only leading zeros give way to the width; a longer body keeps its digits and is no
         // cédula.
         if (!string.IsNullOrWhiteSpace(Cuerpo))
-            Cuerpo = Cuerpo.TrimStart('0').PadLeft(mLogitudCuerpo, '0');
+            Cuerpo = Cuerpo.TrimStart('0').PadLeft(mLongitudCuerpo, '0');
     }
 
     /// <summary>
@@ -270,28 +270,28 @@ public class InfoFiscalVE : InfoFiscal
 
         // Example: V12345678 gives 1*4 + 1*3+2*2+3*7+4*6+5*5+6*4+7*3+8*2 = 142. 142 % 11 = 10, so
         // 11-10 = 1 is the check digit.
-        var num1 = Cargo * VerificarRIFFactor(0);
+        var suma = Cargo * VerificarRIFFactor(0);
         for (var index = 2; index <= 9; ++index)
         {
-            var num2 = entrada.Mid(index, 1).Asc() - 48;
-            if (num2 < 0 | num2 > 9)
+            var digito = entrada.Mid(index, 1).Asc() - 48;
+            if (digito < 0 | digito > 9)
             {
                 return false;
             }
 
-            num1 += num2 * VerificarRIFFactor(index - 1);
+            suma += digito * VerificarRIFFactor(index - 1);
         }
 
-        var num3 = num1 % 11;
-        var num4 = 11 - num3;
+        var resto = suma % 11;
+        var verificadorComputado = 11 - resto;
         // A result of 10 or 11 maps to 0.
-        if (num4 >= 10 | num4 <= 0)
+        if (verificadorComputado >= 10 | verificadorComputado <= 0)
         {
-            num4 = 0;
+            verificadorComputado = 0;
         }
 
-        var num5 = entrada.Mid(10, 1).Asc() - 48;
-        verificador = num4.ToString();
-        return num5 == num4;
+        var verificadorEntrada = entrada.Mid(10, 1).Asc() - 48;
+        verificador = verificadorComputado.ToString();
+        return verificadorEntrada == verificadorComputado;
     }
 }
