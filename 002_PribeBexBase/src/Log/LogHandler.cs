@@ -17,7 +17,7 @@ public class LogHandler
     /// <summary>
     /// With the extension dot added, names end in "...txt", e.g. "Log..txt".
     /// </summary>
-    private const string SURFIJO = "..txt";
+    private const string SUFIJO = "..txt";
     private const string OutputTemplate = "[{Timestamp:HH:mm:ss} {Level}] {Message:lj}{NewLine}{Exception}{NewLine}";
     private const string ExcepcionInterna = "Excepción Interna";
 #endregion
@@ -44,7 +44,7 @@ public class LogHandler
             .MinimumLevel.Override("System", Serilog.Events.LogEventLevel.Warning)
             .MinimumLevel.Override("Microsoft.AspNetCore.Authentication", Serilog.Events.LogEventLevel.Information)
             .WriteTo.Console(outputTemplate: OutputTemplate, theme: AnsiConsoleTheme.Sixteen)
-            .WriteTo.File($"\\{LOG}\\{nombreApp}\\{nombreApp}{SURFIJO}",
+            .WriteTo.File($"\\{LOG}\\{nombreApp}\\{nombreApp}{SUFIJO}",
                 outputTemplate: OutputTemplate,
                 rollingInterval: RollingInterval.Day,
                 rollOnFileSizeLimit: true,
@@ -119,8 +119,8 @@ public class LogHandler
                 Environment.SpecialFolderOption.Create);
             // Default name gives "Log..txt"; any other, e.g. "Ventas", gives "Ventas.log..txt".
             var nombreArchivoConExtension = (nombreArchivo == LOG)
-                ? $"{nombreArchivo}{SURFIJO}"
-                : $"{nombreArchivo}.{LOG.ToLowerInvariant()}{SURFIJO}";
+                ? $"{nombreArchivo}{SUFIJO}"
+                : $"{nombreArchivo}.{LOG.ToLowerInvariant()}{SUFIJO}";
             // Final path, e.g. LocalAppData\PribeBex\Producto\Log\Ventas.log..txt.
             local = Path.Combine(local, PRIBEBEX, nombreProducto, LOG, nombreArchivoConExtension);
 

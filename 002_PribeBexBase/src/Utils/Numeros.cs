@@ -229,7 +229,7 @@ public static class Numeros
         }
         else if (value < new decimal(20))
         {
-            Num2Text = "DIECI" + ToText((decimal)(value - new decimal(10)));
+            Num2Text = "DIECI" + ToText(value - new decimal(10));
         }
         else if (value == new decimal(20))
         {
@@ -237,7 +237,7 @@ public static class Numeros
         }
         else if (value < new decimal(30))
         {
-            Num2Text = "VEINTI" + ToText((decimal)(value - new decimal(20)));
+            Num2Text = "VEINTI" + ToText(value - new decimal(20));
         }
         else if (value == new decimal(30))
         {
@@ -277,7 +277,7 @@ public static class Numeros
         }
         else if (value < new decimal(200))
         {
-            Num2Text = "CIENTO " + ToText((decimal)(value - new decimal(100)));
+            Num2Text = "CIENTO " + ToText(value - new decimal(100));
         }
         else if (value == new decimal(200) || value == new decimal(300) || value == new decimal(400) || value == new decimal(600) || value == new decimal(800))
         {

@@ -282,9 +282,9 @@ namespace PribeBex.Base.Utils.Imei
         /// <summary>Convierte un Decimal to Hex</summary>
         public static string ConvertDecimalToHex(object DecimalIn2)
         {
-            string DecConverterTemp = null;
+            string Binario = null;
 
-            string HextString = null;
+            string HexString = null;
             int i;
             string TmpStr;
             long NumToConvert;
@@ -292,19 +292,19 @@ namespace PribeBex.Base.Utils.Imei
             for (NumToConvert = Convert.ToInt64(Convert.ToDecimal(DecimalIn2)); NumToConvert != 0; NumToConvert /= 2)
             {
                 TmpStr = Extensiones.Trim((NumToConvert % 2).ToString());
-                DecConverterTemp = TmpStr + DecConverterTemp;
+                Binario = TmpStr + Binario;
             }
 
             // Left-pads the bits to a multiple of 4 so each nibble maps to one hex digit.
-            DecConverterTemp = new string('0', (4 - (DecConverterTemp.Len() % 4)) % 4) + DecConverterTemp;
-            for (i = 1; i <= DecConverterTemp.Len() - 3; i += 4)
+            Binario = new string('0', (4 - (Binario.Len() % 4)) % 4) + Binario;
+            for (i = 1; i <= Binario.Len() - 3; i += 4)
             {
                 // Finds the nibble's position in the "*bbbb*" table, and each entry is 5
                 // characters wide: "1010" maps to "A".
-                HextString += "0123456789ABCDEF".Mid((4 + "*0000*0001*0010*0011*0100*0101*0110*0111*1000*1001*1010*1011*1100*1101*1110*1111*".InStr("*" + DecConverterTemp.Mid(i, 4) + "*")) / 5, 1);
+                HexString += "0123456789ABCDEF".Mid((4 + "*0000*0001*0010*0011*0100*0101*0110*0111*1000*1001*1010*1011*1100*1101*1110*1111*".InStr("*" + Binario.Mid(i, 4) + "*")) / 5, 1);
             }
 
-            return HextString;
+            return HexString;
         }
     }
 }

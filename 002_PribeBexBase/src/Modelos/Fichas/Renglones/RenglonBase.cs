@@ -12,7 +12,7 @@ namespace PribeBex.Base.Modelos.Fichas.Renglones
 public class RenglonBase: BaseDataObject, IRenglonDetalle, IProporcionaExcepcionManejada
 {
     #region Variables
-    private Exception __ultimoError;
+    private Exception _ultimoError;
     private SemaforoConcurrencia? _SemaforoConcurrencia;
     private Dictionary<string, object>? _claves;
 #endregion
@@ -22,10 +22,10 @@ public class RenglonBase: BaseDataObject, IRenglonDetalle, IProporcionaExcepcion
     [JsonIgnore]
     public Exception? UltimoError
     {
-        get => __ultimoError;
+        get => _ultimoError;
         set
         {
-            __ultimoError = value;
+            _ultimoError = value;
             // Errors are reported under the row's title and are not passed to any container.
             ContenedorExcepcionManejadaLogger.ReportarExcepcionManejada(value, Titulo());
         }

@@ -184,7 +184,7 @@ public class InfoFiscalMX : InfoFiscal
     {
         if (!string.IsNullOrWhiteSpace(Cuerpo) && !string.IsNullOrWhiteSpace(_homoClave) && !string.IsNullOrWhiteSpace(_verificacion))
         {
-            Verificador = RFCDigitoVerificador(CuerpoSinSigitoVerificador());
+            Verificador = RFCDigitoVerificador(CuerpoSinDigitoVerificador());
             return (string.Compare(Verificador, _verificacion, true) == 0);
         }
         return false;
@@ -201,7 +201,7 @@ public class InfoFiscalMX : InfoFiscal
         return strTexto.UCase();
     }
 
-    private string CuerpoSinSigitoVerificador()
+    private string CuerpoSinDigitoVerificador()
     {
         string computado = null;
         if (EsEmpresa(Cuerpo))
