@@ -464,24 +464,17 @@ public class RangoFechas : RangoFechasModel
     {
         if (EsTodoUnMes() | PreferirIntervaloMes)
         {
-            DateTime Desde1 = base.Desde;
-            return new RangoFechas(Desde1.AddMonths(-1)) { PreferirIntervaloMes = PreferirIntervaloMes };
+            return new RangoFechas(base.Desde.AddMonths(-1)) { PreferirIntervaloMes = PreferirIntervaloMes };
         }
         else if (_sinHora)
         {
             // The previous range ends the day before Desde and spans the same Intervalo.
-            DateTime Desde1 = base.Desde;
-            Desde1 = Desde1.AddDays(-1);
-            DateTime Desde2 = Desde1.Subtract(Intervalo);
-            Desde1 = base.Desde;
-            return new RangoFechas(Desde2, Desde1.AddDays(-1), true);
+            DateTime hastaAnterior = base.Desde.AddDays(-1);
+            return new RangoFechas(hastaAnterior.Subtract(Intervalo), hastaAnterior, true);
         }
         else
         {
-            DateTime Desde1 = base.Desde;
-            DateTime Desde2 = Desde1.Subtract(Intervalo);
-            Desde1 = base.Desde;
-            return new RangoFechas(Desde2, Desde1.AddSeconds(-1));
+            return new RangoFechas(base.Desde.Subtract(Intervalo), base.Desde.AddSeconds(-1));
         }
     }
 

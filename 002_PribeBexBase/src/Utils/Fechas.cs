@@ -169,8 +169,7 @@ public static class Fechas
     }
     public static RangoFechas RangoMesAnterior(DateTime fecha)
     {
-        var fecha1 = Fechas.UltimoDelMesAnterior(fecha);
-        return new RangoFechas(fecha1);
+        return new RangoFechas(Fechas.UltimoDelMesAnterior(fecha));
     }
 
     /// <summary>

@@ -63,11 +63,11 @@ namespace PribeBex.Base.Email.Proveedores.WebApiClients
         #region Overrides
         public override string GetCodeUrl(bool forzarPrompt)
         {
-            string Scopes = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.send");
-            string Scopes1 = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.insert");
-            string Scopes2 = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.labels");
-            string Scopes3 = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.readonly");
-            string Scopes4 = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.modify");
+            string ScopeSend = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.send");
+            string ScopeInsert = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.insert");
+            string ScopeLabels = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.labels");
+            string ScopeReadonly = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.readonly");
+            string ScopeModify = Uri.EscapeDataString("https://www.googleapis.com/auth/gmail.modify");
             string EncodeURL = Uri.EscapeDataString(RedirectUrl);
 
             string query;
@@ -77,13 +77,13 @@ namespace PribeBex.Base.Email.Proveedores.WebApiClients
             // call.
             if (!puedeInsertar)
             {
-                query = $"{UrlAutorizacion}/o/oauth2/auth?response_type=code&client_id={ClientId}&redirect_uri={EncodeURL}&scope={Scopes}&state=/profile&access_type=offline&prompt={ValorQueryStringOauthPrompt(forzarPrompt)}";
+                query = $"{UrlAutorizacion}/o/oauth2/auth?response_type=code&client_id={ClientId}&redirect_uri={EncodeURL}&scope={ScopeSend}&state=/profile&access_type=offline&prompt={ValorQueryStringOauthPrompt(forzarPrompt)}";
             }
             else
             {
                 // Scopes are joined with '+', which the query string decodes as spaces, the
                 // separator OAuth expects.
-                query = $"{UrlAutorizacion}/o/oauth2/auth?response_type=code&client_id={ClientId}&redirect_uri={EncodeURL}&scope={Scopes}+{Scopes1}+{Scopes2}+{Scopes3}+{Scopes4}&state=/profile&access_type=offline&prompt={ValorQueryStringOauthPrompt(forzarPrompt)}";
+                query = $"{UrlAutorizacion}/o/oauth2/auth?response_type=code&client_id={ClientId}&redirect_uri={EncodeURL}&scope={ScopeSend}+{ScopeInsert}+{ScopeLabels}+{ScopeReadonly}+{ScopeModify}&state=/profile&access_type=offline&prompt={ValorQueryStringOauthPrompt(forzarPrompt)}";
 
             }
 

@@ -141,16 +141,16 @@ public class InfoFiscalVE : InfoFiscal
 
     private void LimpiarRif(ref string T)
     {
-        var T1 = string.Empty;
+        var limpio = string.Empty;
         T = Extensiones.Trim(T);
         T = T.UCase();
         // Mid is 1-based. Dashes are dropped and other characters set the syntax-error flag but
         // are still skipped, so cleaning goes on.
         for (var I = 1; I <= T.Len(); ++I)
         {
-            var char1 = T.Mid(I, 1);
+            var caracter = T.Mid(I, 1);
 
-            switch (char1)
+            switch (caracter)
             {
                 case "-":
                     continue;
@@ -162,7 +162,7 @@ public class InfoFiscalVE : InfoFiscal
                 case "C":
                     if (I == 1)
                     {
-                        T1 += char1;
+                        limpio += caracter;
                     }
 
                     continue;
@@ -176,7 +176,7 @@ public class InfoFiscalVE : InfoFiscal
                 case "7":
                 case "8":
                 case "9":
-                    T1 += char1;
+                    limpio += caracter;
                     continue;
                 default:
                     mErrorLimpiando = true;
@@ -184,7 +184,7 @@ public class InfoFiscalVE : InfoFiscal
             }
         }
 
-        T = T1;
+        T = limpio;
     }
 
     private void ExtraerPrefijo(string T)
