@@ -54,17 +54,15 @@ namespace PribeBex.Base.Tipos
     {
         public static DateTime ValorCampoHoraSQL(TimeSpan HoraEntrada)
         {
-            var a = System.Data.SqlTypes.SqlDateTime.MinValue;
-            var b = a.Value;
-            b = b.Date;
-            return b.AddMinutes(HoraEntrada.TotalMinutes);
+            var fechaMinima = System.Data.SqlTypes.SqlDateTime.MinValue.Value;
+            fechaMinima = fechaMinima.Date;
+            return fechaMinima.AddMinutes(HoraEntrada.TotalMinutes);
         }
         public static DateTime ValorCampoHoraSQL(DateTime HoraEntrada)
         {
-            var a = System.Data.SqlTypes.SqlDateTime.MinValue;
-            var b = a.Value;
-            b = b.Date.AddHours(HoraEntrada.Hour);
-            return b.AddMinutes(HoraEntrada.Minute);
+            var fechaMinima = System.Data.SqlTypes.SqlDateTime.MinValue.Value;
+            fechaMinima = fechaMinima.Date.AddHours(HoraEntrada.Hour);
+            return fechaMinima.AddMinutes(HoraEntrada.Minute);
         }
     }
     public static class HistorialStatusExtensions

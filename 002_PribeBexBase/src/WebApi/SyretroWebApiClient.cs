@@ -37,8 +37,7 @@ namespace PribeBex.Base.WebApi
         {
             if (ConfiarSiempreEnServidor)
             {
-                var u = RutaRecurso(recurso).ToString();
-                var uri = new UriBuilder(u);
+                var uri = new UriBuilder(RutaRecurso(recurso).ToString());
                 uri.Scheme = "http";
                 uri.Port = 80;
                 return uri.Uri.ToString();

@@ -108,9 +108,9 @@ public abstract class InfoFiscal
 
     public static InfoFiscal? ObtenerInfoFiscalPaisID(string id, string pais = "ve")
     {
-        var a = ObtenerInfoFiscalPais(pais);
+        var infoFiscal = ObtenerInfoFiscalPais(pais);
 
-        if (a?.ValorReconocidoOK(id) == true) return a;
+        if (infoFiscal?.ValorReconocidoOK(id) == true) return infoFiscal;
 
         return null;
     }
@@ -121,34 +121,34 @@ public abstract class InfoFiscal
     /// </summary>
     public static InfoFiscal? ObtenerInfoFiscalDesdeID(string id)
     {
-        InfoFiscal a = new InfoFiscalDO();
+        InfoFiscal infoFiscal = new InfoFiscalDO();
 
-        if (a.ValorReconocidoOK(id)) return a;
-
-
-        a = new InfoFiscalPA();
-
-        if (a.ValorReconocidoOK(id)) return a;
+        if (infoFiscal.ValorReconocidoOK(id)) return infoFiscal;
 
 
-        a = new InfoFiscalCO();
+        infoFiscal = new InfoFiscalPA();
 
-        if (a.ValorReconocidoOK(id)) return a;
-
-
-        a = new InfoFiscalVE();
-
-        if (a.ValorReconocidoOK(id)) return a;
+        if (infoFiscal.ValorReconocidoOK(id)) return infoFiscal;
 
 
-        a = new InfoFiscalMX();
+        infoFiscal = new InfoFiscalCO();
 
-        if (a.ValorReconocidoOK(id)) return a;
+        if (infoFiscal.ValorReconocidoOK(id)) return infoFiscal;
 
 
-        a = new InfoFiscalEC();
+        infoFiscal = new InfoFiscalVE();
 
-        if (a.ValorReconocidoOK(id)) return a;
+        if (infoFiscal.ValorReconocidoOK(id)) return infoFiscal;
+
+
+        infoFiscal = new InfoFiscalMX();
+
+        if (infoFiscal.ValorReconocidoOK(id)) return infoFiscal;
+
+
+        infoFiscal = new InfoFiscalEC();
+
+        if (infoFiscal.ValorReconocidoOK(id)) return infoFiscal;
 
         return null;
     }

@@ -107,7 +107,6 @@ namespace PribeBex.Base.Utils.IO
         public static bool Ruta_Borrar(string Ruta)
         {
             bool Exito = false;
-            Exito = false;
             DirectoryInfo Dir = new DirectoryInfo(Ruta);
 
             if (Dir.Exists)

@@ -9,7 +9,7 @@ namespace PribeBex.Base.Utils.RawPrint;
 public class FuncionImpresion
 {
     protected byte[] activar = Array.Empty<byte>();
-    private string? desactivarS;
+    private string? secuenciaDesactivar;
     private System.Text.Encoding? encodingActual;
     protected byte[] desactivar = Array.Empty<byte>();
     protected bool swiche;
@@ -93,7 +93,7 @@ public class FuncionImpresion
             // Encodes the bytes as a string so they can be put into the text; Sustituir in the
             // emulation turns that string back into bytes with the same encoding.
             SecuenciaActivar = encodingActual.GetString(activar);
-            desactivarS = encodingActual.GetString(desactivar);
+            secuenciaDesactivar = encodingActual.GetString(desactivar);
         }
     }
 
@@ -121,16 +121,16 @@ public class FuncionImpresion
     {
         if (textoAnsi != null)
         {
-            var ss = sustituirNulo ? string.Empty : SecuenciaActivar;
+            var secuenciaApertura = sustituirNulo ? string.Empty : SecuenciaActivar;
 
             // Needs EncodingActual to have been set, because the converted tags are only filled in
             // by that setter.
-            textoAnsi = textoAnsi.Replace(tagAperturaFuncion, ss);
+            textoAnsi = textoAnsi.Replace(tagAperturaFuncion, secuenciaApertura);
 
             // exsite desactivar y sustituiremos por nulo o por secuencia desactivar; sin swiche el
             // tag de cierre solo se quita
-            var ss2 = sustituirNulo || !Swiche ? string.Empty : desactivarS;
-            textoAnsi = textoAnsi.Replace(tagCierreFuncion, ss2);
+            var secuenciaCierre = sustituirNulo || !Swiche ? string.Empty : secuenciaDesactivar;
+            textoAnsi = textoAnsi.Replace(tagCierreFuncion, secuenciaCierre);
         }
 
         return textoAnsi;

@@ -34,15 +34,15 @@ public class Validacion
 
     public static System.Collections.Generic.List<string> ListadoEmails(string Texto)
     {
-        var v = new System.Collections.Generic.List<string>();
+        var emails = new System.Collections.Generic.List<string>();
         // Matches runs like name@host in the lower-cased text, so every address is returned in
         // lower case.
         var patronEmail = @"(\w[\w.-]+@)+\w[\w.-]+";
-        var mc = Regex.Matches(Texto.ToLowerInvariant(), patronEmail);
-        foreach (Match m in mc)
-            v.Add(m.Value);
+        var coincidencias = Regex.Matches(Texto.ToLowerInvariant(), patronEmail);
+        foreach (Match m in coincidencias)
+            emails.Add(m.Value);
 
         // Removes repeats, which only succeeds because the text was lower-cased before matching.
-        return v.Distinct().ToList();
+        return emails.Distinct().ToList();
     }
 }
