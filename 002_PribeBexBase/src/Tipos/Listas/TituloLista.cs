@@ -90,12 +90,12 @@ public class TituloLista : ObservableObject
         {
             return;
         }
-        INotifyCollectionChanged start = (INotifyCollectionChanged)anterior;
+        INotifyCollectionChanged start = anterior;
         if (start != null)
         {
             DesuscribirCollectionChanged(start);
         }
-        INotifyCollectionChanged end = (INotifyCollectionChanged)nuevo;
+        INotifyCollectionChanged end = nuevo;
         if (end != null)
         {
             SuscribirCollectionChanged(end);

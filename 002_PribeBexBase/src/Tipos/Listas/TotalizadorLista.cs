@@ -76,8 +76,7 @@ public class TotalizadorLista<TElementoLista> : ObservableObject
                         while (enumerador.MoveNext())
                         {
                             TElementoLista item = (TElementoLista)enumerador.Current;
-                            decimal masTotal = funcionCampoTotal(item);
-                            nuevoTotal -= masTotal;
+                            nuevoTotal -= funcionCampoTotal(item);
                         }
                         break;
                     case NotifyCollectionChangedAction.Add:
@@ -85,8 +84,7 @@ public class TotalizadorLista<TElementoLista> : ObservableObject
                         while (enumerador.MoveNext())
                         {
                             TElementoLista item = (TElementoLista)enumerador.Current;
-                            decimal masTotal = funcionCampoTotal(item);
-                            nuevoTotal += masTotal;
+                            nuevoTotal += funcionCampoTotal(item);
                         }
                         break;
                     // A replace subtracts the old items, then adds the new ones.
@@ -95,15 +93,13 @@ public class TotalizadorLista<TElementoLista> : ObservableObject
                         while (enumerador.MoveNext())
                         {
                             TElementoLista item = (TElementoLista)enumerador.Current;
-                            decimal masTotal = funcionCampoTotal(item);
-                            nuevoTotal -= masTotal;
+                            nuevoTotal -= funcionCampoTotal(item);
                         }
                         enumerador = e.NewItems.GetEnumerator();
                         while (enumerador.MoveNext())
                         {
                             TElementoLista item = (TElementoLista)enumerador.Current;
-                            decimal masTotal = funcionCampoTotal(item);
-                            nuevoTotal += masTotal;
+                            nuevoTotal += funcionCampoTotal(item);
                         }
                         break;
                     // Reset gives no old items, so the total restarts at 0, as after Clear.
@@ -133,12 +129,12 @@ public class TotalizadorLista<TElementoLista> : ObservableObject
         {
             return;
         }
-        INotifyCollectionChanged start = (INotifyCollectionChanged)anterior;
+        INotifyCollectionChanged start = anterior;
         if (start != null)
         {
             DesuscribirCollectionChanged(start);
         }
-        INotifyCollectionChanged end = (INotifyCollectionChanged)nuevo;
+        INotifyCollectionChanged end = nuevo;
         if (end != null)
         {
             SuscribirCollectionChanged(end);

@@ -77,9 +77,7 @@ public class AlicuotaIva
         {
             Fijos += terceraAlicuota.ValorNominal * Unidades;
         }
-        var totalMMasImpActual = (Base * (Porcentuales + 1)) + Fijos;
-
-        return totalMMasImpActual;
+        return (Base * (Porcentuales + 1)) + Fijos;
     }
 
     private decimal QuitarImpuestoAlic(decimal MontoMasImpuesto, decimal Unidades, AlicuotaIva segundaAlicuota, AlicuotaIva terceraAlicuota)
