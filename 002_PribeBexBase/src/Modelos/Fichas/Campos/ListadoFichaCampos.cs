@@ -16,12 +16,12 @@ public class ListadoFichaCampos : List<IFichaCampoBase>
     #region Métodos
     public void Limpiar()
     {
-        @ForEach(X => { X.Limpiar(); });
+        ForEach(X => { X.Limpiar(); });
     }
 
     public bool Valido()
     {
-        return @FindAll(X => !X.Valido()).Count == 0;
+        return FindAll(X => !X.Valido()).Count == 0;
     }
 
     /// <summary>
@@ -29,7 +29,7 @@ public class ListadoFichaCampos : List<IFichaCampoBase>
     /// </summary>
     public bool HayCampoDirty()
     {
-        return @TrueForAll(X => X.EstaDirty == false) == false;
+        return TrueForAll(X => X.EstaDirty == false) == false;
     }
 
     /// <summary>
