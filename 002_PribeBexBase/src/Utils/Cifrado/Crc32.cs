@@ -15,7 +15,7 @@ namespace PribeBex.Base.Utils.Cifrado
             for (int i = 0; i <= table.Length - 1; i++)
             {
                 UInt32 crc = (UInt32)i;
-                for (int bitwzr = 8; bitwzr >= 1; bitwzr += -1)
+                for (int bit = 8; bit >= 1; bit += -1)
                 {
                     if ((crc & 1) == 1)
                     {

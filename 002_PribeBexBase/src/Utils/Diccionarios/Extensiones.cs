@@ -10,20 +10,20 @@ public static class Extensiones
     /// </summary>
     public static Dictionary<string, object> ADiccionario(this object objeto)
     {
-        Dictionary<string, object> obj = new Dictionary<string, object>();
+        Dictionary<string, object> diccionario = new Dictionary<string, object>();
         foreach (var entry in objeto.GetType().GetProperties())
         {
             string key = entry.Name;
             var value = objeto.GetType().GetProperty(key).GetValue(objeto, null);
             if (value is not null)
             {
-                obj.Add(key, value);
+                diccionario.Add(key, value);
             }
             else
             {
-                obj.Add(key, string.Empty);
+                diccionario.Add(key, string.Empty);
             }
         }
-        return obj;
+        return diccionario;
     }
 }

@@ -38,8 +38,7 @@ namespace PribeBex.Base.Utils.RawPrint
             {
                 foreach (object item in Data)
                 {
-                    Dictionary<string, object> d = item.ADiccionario();
-                    this.datos.Add(d);
+                    this.datos.Add(item.ADiccionario());
                 }
             }
         }
@@ -192,14 +191,14 @@ namespace PribeBex.Base.Utils.RawPrint
                 return;
             }
 
-            string[] lineas = null;
+            string[] lineasEncabezado = null;
 
             string[] lineasDetalle = null;
 
             string[] lineasPie = null;
 
             // Encabezado
-            this.plantillaEncabezado = this.plantilla.TextoEntreTag("enc_i", ref lineas);
+            this.plantillaEncabezado = this.plantilla.TextoEntreTag("enc_i", ref lineasEncabezado);
 
             // Pie
             this.plantillaPie = this.plantilla.TextoEntreTag("pie_i", ref lineasPie);

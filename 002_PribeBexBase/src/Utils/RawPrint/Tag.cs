@@ -22,10 +22,10 @@ namespace PribeBex.Base.Utils.RawPrint
                     this.Campo = lst[0];
                 }
 
-                int tryInt_Longitud;
-                if (lst.Count >= 2 && int.TryParse(lst[1], out tryInt_Longitud))
+                int longitud;
+                if (lst.Count >= 2 && int.TryParse(lst[1], out longitud))
                 {
-                    this.Longitud = tryInt_Longitud;
+                    this.Longitud = longitud;
                 }
 
                 if (lst.Count >= 3)
@@ -33,10 +33,10 @@ namespace PribeBex.Base.Utils.RawPrint
                     this.EstablecerAlineacion(lst[2]);
                 }
 
-                int tryInt_NroLinea;
-                if (lst.Count >= 4 && int.TryParse(lst[3], out tryInt_NroLinea))
+                int numeroLinea;
+                if (lst.Count >= 4 && int.TryParse(lst[3], out numeroLinea))
                 {
-                    this.NumeroLinea = tryInt_NroLinea;
+                    this.NumeroLinea = numeroLinea;
                 }
             }
         }
