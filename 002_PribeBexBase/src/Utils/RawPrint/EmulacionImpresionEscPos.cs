@@ -30,22 +30,22 @@ public class EmulacionImpresionEscPos :
 
         inicializar = new FuncionImpresion(tituloInicializar, [esc, 0x40]);
 
-        negrita = new FuncionImpresion(tituloNegrita, [0x1B, 0x45, 0x1], [0x1B, 0x45, 0x0]);
-        invertido = new FuncionImpresion(tituloInvertido, [0x1D, 0x42, 0x1], [0x1D, 0x42, 0x0]);
-        subrayado = new FuncionImpresion(tituloSubrayado, [0x1B, 0x2D, 0x1], [0x1B, 0x2D, 0x0]);
+        negrita = new FuncionImpresion(tituloNegrita, [esc, 0x45, 0x1], [esc, 0x45, 0x0]);
+        invertido = new FuncionImpresion(tituloInvertido, [gs, 0x42, 0x1], [gs, 0x42, 0x0]);
+        subrayado = new FuncionImpresion(tituloSubrayado, [esc, 0x2D, 0x1], [esc, 0x2D, 0x0]);
 
         // ESC ! sets all print modes in one byte, so turning off double height with 0 also turns
         // off double width.
-        dobleAltura = new FuncionImpresion(tituloDobleAltura, [0x1B, 0x21, 0x10], [0x1B, 0x21, 0x0]);
+        dobleAltura = new FuncionImpresion(tituloDobleAltura, [esc, 0x21, 0x10], [esc, 0x21, 0x0]);
 
         // "Ancho doble"
-        expandida = new FuncionImpresion(tituloExpandida, [0x1B, 0x21, 0x20], [0x1B, 0x21, 0x0]);
+        expandida = new FuncionImpresion(tituloExpandida, [esc, 0x21, 0x20], [esc, 0x21, 0x0]);
         // "Cuádruple"
         quad = new FuncionImpresion(tituloQuad, [fs, 38, fs, 87, 1], [fs, 87, 0, fs, 46]);
 
-        justificarIzquierda = new FuncionImpresion(tituloJustificarIzquierda, [0x1B, 0x61, 0x00]);
-        justificarDerecha = new FuncionImpresion(tituloJustificarDerecha, [0x1B, 0x61, 0x02]);
-        centrar = new FuncionImpresion(tituloCentrar, [0x1B, 0x61, 0x01]);
+        justificarIzquierda = new FuncionImpresion(tituloJustificarIzquierda, [esc, 0x61, 0x00]);
+        justificarDerecha = new FuncionImpresion(tituloJustificarDerecha, [esc, 0x61, 0x02]);
+        centrar = new FuncionImpresion(tituloCentrar, [esc, 0x61, 0x01]);
 
         cortarPapel = new FuncionImpresion(tituloCortarPapel, [gs, 86, 1]);
 
@@ -54,7 +54,7 @@ public class EmulacionImpresionEscPos :
         // Same drawer command as ESC/P, with a different pulse timing.
         aperturaGaveta = new FuncionImpresion(tituloAperturaGaveta, [esc, 112, 0, 60, 120]);
 
-        emitirSonido = new FuncionImpresion(tituloEmitirSonido, [0x1B, 0x42, 4, 5]);
+        emitirSonido = new FuncionImpresion(tituloEmitirSonido, [esc, 0x42, 4, 5]);
 
         InicializarBase();
     }

@@ -211,13 +211,11 @@ public class TextoPlanoLinea
     {
         if (modoHtml)
         {
-            var tag = Tag;
-            return tag != null ? $"<{tag}>{System.Web.HttpUtility.HtmlEncode(origen)}</{tag}>" : System.Web.HttpUtility.HtmlEncode(origen);
+            return Tag != null ? $"<{Tag}>{System.Web.HttpUtility.HtmlEncode(origen)}</{Tag}>" : System.Web.HttpUtility.HtmlEncode(origen);
         }
         else
         {
-            var tag = Tag;
-            return tag != null ? $"<{tag}>{origen}</{tag}>" : origen;
+            return Tag != null ? $"<{Tag}>{origen}</{Tag}>" : origen;
         }
     }
 

@@ -12,10 +12,10 @@ namespace PribeBex.Base.Utils.RawPrint.ConvertidoresCampos
         {
             if (ValorCampo != null)
             {
-                DateTime? tryparser = ValorCampo as DateTime?;
-                if (tryparser.HasValue)
+                DateTime? fecha = ValorCampo as DateTime?;
+                if (fecha.HasValue)
                 {
-                    return tryparser.Value.ToShortDateString();
+                    return fecha.Value.ToShortDateString();
                 }
             }
 

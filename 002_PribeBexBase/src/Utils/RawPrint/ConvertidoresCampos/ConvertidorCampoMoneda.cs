@@ -10,10 +10,10 @@ namespace PribeBex.Base.Utils.RawPrint.ConvertidoresCampos
         {
             if (ValorCampo != null)
             {
-                decimal? tryDecimal = ValorCampo as decimal?;
-                if (tryDecimal.HasValue)
+                decimal? monto = ValorCampo as decimal?;
+                if (monto.HasValue)
                 {
-                    return $"{tryDecimal:N2}";
+                    return $"{monto:N2}";
                 }
             }
 

@@ -13,16 +13,16 @@ namespace PribeBex.Base.Utils.RawPrint.ConvertidoresCampos
         {
             if (ValorCampo != null)
             {
-                int tryparser;
-                if (int.TryParse(ValorCampo.ToString(), out tryparser))
+                int numero;
+                if (int.TryParse(ValorCampo.ToString(), out numero))
                 {
                     if (Tag.Longitud.HasValue)
                     {
                         Tag.Alineacion = AlineacionTexto.Derecha;
-                        return tryparser.ToString().PadLeft(Tag.Longitud.Value, '0');
+                        return numero.ToString().PadLeft(Tag.Longitud.Value, '0');
                     }
 
-                    return tryparser.ToString();
+                    return numero.ToString();
                 }
             }
 
