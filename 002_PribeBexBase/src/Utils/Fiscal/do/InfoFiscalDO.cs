@@ -54,8 +54,8 @@ public class InfoFiscalDO : InfoFiscal
             {
                 TipoContribuyente = TipoContribuyente.Contribuyente;
                 // A leading 1 or 4 marks a company; any other first digit is a natural person.
-                int t = int.Parse(Convert.ToString(Cuerpo[0]));
-                if (t == 1 | t == 4)
+                int primerDigito = int.Parse(Convert.ToString(Cuerpo[0]));
+                if (primerDigito == 1 | primerDigito == 4)
                 {
                     TipoPersona = TipoPersona.Juridica;
                 }
@@ -134,13 +134,13 @@ public class InfoFiscalDO : InfoFiscal
 
         if (Cuerpo.Length == 8)
         {
-            List<int> M = new List<int> { 7, 9, 8, 6, 5, 4, 3, 2 };
+            List<int> pesos = new List<int> { 7, 9, 8, 6, 5, 4, 3, 2 };
             int sumaExtremos = 0;
 
             for (int I = 0; I <= 7; I++)
             {
-                int x = int.Parse(Convert.ToString(Cuerpo[I]));
-                sumaExtremos += x * M[I];
+                int digito = int.Parse(Convert.ToString(Cuerpo[I]));
+                sumaExtremos += digito * pesos[I];
             }
 
             // Remainders 0 and 1 map to 2 and 1 instead of 11 and 10, keeping the verifier a

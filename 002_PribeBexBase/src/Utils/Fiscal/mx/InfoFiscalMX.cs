@@ -113,12 +113,12 @@ public class InfoFiscalMX : InfoFiscal
     private static bool PalabraEsSoloLetras(string Palabra)
     {
         Palabra = Palabra ?? "";
-        int j, I, len = Palabra.Length;
+        int j, codigoCaracter, len = Palabra.Length;
         for (j = 1; j <= len; j++)
         {
-            I = Palabra.Mid(j, 1).ToLowerInvariant().Asc();
+            codigoCaracter = Palabra.Mid(j, 1).ToLowerInvariant().Asc();
             // A company name may also give '&' or 'ñ'.
-            if ((I < 97 || I > 122) && I != '&' && I != 'ñ')
+            if ((codigoCaracter < 97 || codigoCaracter > 122) && codigoCaracter != '&' && codigoCaracter != 'ñ')
             {
                 return false;
             }
@@ -132,13 +132,13 @@ public class InfoFiscalMX : InfoFiscal
     /// </summary>
     private static bool EsEmpresa(string T)
     {
-        int len;
+        int codigoCaracter;
         bool res = false;
         T = T ?? "";
         if (T.Length > 4)
         {
-            len = T.Mid(4, 1).Asc();
-            res = len >= 48 & len <= 57;
+            codigoCaracter = T.Mid(4, 1).Asc();
+            res = codigoCaracter >= 48 & codigoCaracter <= 57;
             if (res)
             {
                 res = PalabraEsSoloLetras(T.Left(3).ToLowerInvariant());
