@@ -160,8 +160,7 @@ public static class Fechas
 
     public static DateTime UltimoDelMesAnterior(DateTime fecha)
     {
-        var PrimeroMesActual = PrimeroDelMesActual(fecha);
-        return PrimeroMesActual.AddDays(-1);
+        return PrimeroDelMesActual(fecha).AddDays(-1);
     }
     public static DateTime PrimeroDelMesActual(DateTime fecha)
     {

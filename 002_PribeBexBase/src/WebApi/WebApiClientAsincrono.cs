@@ -426,17 +426,17 @@ namespace PribeBex.Base.WebApi
                         if (DumpearContenido) LogHandler.LogInfo("Consulta API no genero objeto", LogHandler.LogType.General);
                         break;
                     }
-                    var obj = respuesta.Data;
+                    var result = respuesta.Data;
                     // Response types that implement this interface always receive the raw body and
                     // status code, whatever the outcome, before the status is examined below.
-                    if (obj is IRespuestaApiConTextoPlano customRespuesta)
+                    if (result is IRespuestaApiConTextoPlano customRespuesta)
                     {
                         customRespuesta.TextoPlano = respuesta.Content;
                         customRespuesta.StatusCode = respuesta.StatusCode;       
                     }
                     if (DumpearContenido)
                     {
-                        LogHandler.LogInfo($"Consulta Api generó objeto: {obj != null}", LogHandler.LogType.General);
+                        LogHandler.LogInfo($"Consulta Api generó objeto: {result != null}", LogHandler.LogType.General);
                         LogHandler.LogInfo($"Respuesta Api {respuesta.StatusCode} generada: \n{respuesta.Content}", LogHandler.LogType.General);
                     }
                     // A status of 0 means no HTTP response was received. It falls through to the
@@ -454,14 +454,14 @@ namespace PribeBex.Base.WebApi
                         {
                             // A 400 is not retried. A deserialized error body is returned so the
                             // caller can read it, and otherwise the result is null.
-                            if (obj != null) return obj;
+                            if (result != null) return result;
                             break;
                         }
                         else if (respuesta.StatusCode == HttpStatusCode.Created)
                         {
                             // For a 201, callers always get a non-null object, even when the body
                             // is empty.
-                            return obj ?? new TRespuesta();
+                            return result ?? new TRespuesta();
                         }
                         else if (respuesta.StatusCode == HttpStatusCode.Unauthorized && paraRefrescarToken)
                         {
@@ -488,25 +488,25 @@ namespace PribeBex.Base.WebApi
                             // Any other status with no deserialized body builds an empty response
                             // only if the type can carry the raw text. Otherwise the call ends
                             // with null.
-                            if (obj == null && PermitirCreacionRespuestaTextoPlano)
+                            if (result == null && PermitirCreacionRespuestaTextoPlano)
                             {
-                                obj = new TRespuesta();
-                                if (obj is IRespuestaApiConTextoPlano objConTextoPlano)
+                                result = new TRespuesta();
+                                if (result is IRespuestaApiConTextoPlano objConTextoPlano)
                                 {
                                     objConTextoPlano.TextoPlano = respuesta.Content;
                                     objConTextoPlano.StatusCode = respuesta.StatusCode;
-                                    return obj;
+                                    return result;
                                 }
                                 else
                                 {
                                     break;
                                 }
                             }
-                            else if (obj is IObjetoConError objError && objError.ObjetoErrorTieneError())
+                            else if (result is IObjetoConError objError && objError.ObjetoErrorTieneError())
                             {
                                 break;
                             }
-                            else return obj;
+                            else return result;
                         }
                     }
                 }

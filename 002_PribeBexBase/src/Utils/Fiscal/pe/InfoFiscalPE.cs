@@ -84,14 +84,14 @@ public class InfoFiscalPE : InfoFiscal
 
     private void LimpiarRif(ref string T)
     {
-        var entrada = "";
+        var limpio = "";
         T = Extensiones.Trim(T);
         T = T.UCase();
-        var num = T.Len();
-        for (var index = 1; index <= num; ++index)
+        var longitud = T.Len();
+        for (var index = 1; index <= longitud; ++index)
         {
-            var str = T.Mid(index, 1);
-            switch (str)
+            var caracter = T.Mid(index, 1);
+            switch (caracter)
             {
                 case "0":
                 case "1":
@@ -103,7 +103,7 @@ public class InfoFiscalPE : InfoFiscal
                 case "7":
                 case "8":
                 case "9":
-                    entrada += str;
+                    limpio += caracter;
                     continue;
                 // A letter A–K is allowed only as the last character (a cédula check letter).
                 // Anywhere else it is dropped and flagged.
@@ -118,9 +118,9 @@ public class InfoFiscalPE : InfoFiscal
                 case "I":
                 case "J":
                 case "K":
-                    if (index == num)
+                    if (index == longitud)
                     {
-                        entrada += str;
+                        limpio += caracter;
                         continue;
                     }
 
@@ -128,9 +128,9 @@ public class InfoFiscalPE : InfoFiscal
                     continue;
                 // A dash is kept only just before the last character, as in 12345678-K.
                 case "-":
-                    if (index == num - 1)
+                    if (index == longitud - 1)
                     {
-                        entrada += str;
+                        limpio += caracter;
                         continue;
                     }
 
@@ -142,7 +142,7 @@ public class InfoFiscalPE : InfoFiscal
             mErrorLimpiando = true;
         }
 
-        T = entrada;
+        T = limpio;
     }
 
     private bool VerificarCedula(string Entrada, ref string Cuerpo, ref string Verificador)
