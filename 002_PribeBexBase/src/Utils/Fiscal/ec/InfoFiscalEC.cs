@@ -235,34 +235,34 @@ public class InfoFiscalEC : InfoFiscal
     private bool Modulo11OK(string Entrada, bool Privada, ref string Cuerpo, ref string Verificador)
     {
         int suma, verificador, i;
-        int pesos, longitud;
-        int[] pesosI;
+        int proceso, longitud;
+        int[] pesos;
         if (Privada)
         {
             longitud = 8;
-            pesosI = new int[longitud + 1];
-            pesosI[0] = 4;
-            pesosI[1] = 3;
-            pesosI[2] = 2;
-            pesosI[3] = 7;
-            pesosI[4] = 6;
-            pesosI[5] = 5;
-            pesosI[6] = 4;
-            pesosI[7] = 3;
-            pesosI[8] = 2;
+            pesos = new int[longitud + 1];
+            pesos[0] = 4;
+            pesos[1] = 3;
+            pesos[2] = 2;
+            pesos[3] = 7;
+            pesos[4] = 6;
+            pesos[5] = 5;
+            pesos[6] = 4;
+            pesos[7] = 3;
+            pesos[8] = 2;
         }
         else
         {
             longitud = 7;
-            pesosI = new int[longitud + 1];
-            pesosI[0] = 3;
-            pesosI[1] = 2;
-            pesosI[2] = 7;
-            pesosI[3] = 6;
-            pesosI[4] = 5;
-            pesosI[5] = 4;
-            pesosI[6] = 3;
-            pesosI[7] = 2;
+            pesos = new int[longitud + 1];
+            pesos[0] = 3;
+            pesos[1] = 2;
+            pesos[2] = 7;
+            pesos[3] = 6;
+            pesos[4] = 5;
+            pesos[5] = 4;
+            pesos[6] = 3;
+            pesos[7] = 2;
         }
 
         verificador = Convert.ToInt32(Entrada.Right(1));
@@ -270,9 +270,9 @@ public class InfoFiscalEC : InfoFiscal
         suma = 0;
         for (i = 0; i <= longitud; i++)
         {
-            pesos = Convert.ToInt32(Entrada.Mid(i + 1, 1));
-            pesos *= pesosI[i];
-            suma += pesos;
+            proceso = Convert.ToInt32(Entrada.Mid(i + 1, 1));
+            proceso *= pesos[i];
+            suma += proceso;
         }
 
         int integroRuc = suma % 11;

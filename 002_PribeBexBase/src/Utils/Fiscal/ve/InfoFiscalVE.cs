@@ -121,7 +121,7 @@ public class InfoFiscalVE : InfoFiscal
 
         // An 8-digit body that failed as a RIF is still a cédula if its prefix is a natural
         // person. J, G and C are never cédulas.
-        if (!EsRIF && Cuerpo.Len() == 8 && !string.IsNullOrWhiteSpace(Prefijo))
+        if (!EsRIF && Cuerpo.Len() == mLongitudCuerpo && !string.IsNullOrWhiteSpace(Prefijo))
         {
             EsCedula = TipoPersona == TipoPersona.Natural;
         }
